@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class cursorInfoText : MonoBehaviour {
+	
+	public string		infoText;
+
+}
