@@ -22,9 +22,9 @@ public class faceToCam : UnityEngine.MonoBehaviour
 
     public void Update()
     {
-        // Looks at its own position, with the direction toward the camera as the up hint.
+        // Looks along the direction toward the camera.
         UnityEngine.Vector3 cameraDirection = ((UnityEngine.Vector3) (((UnityEngine.Component) (this.mainCam)).transform.position - ((UnityEngine.Component) (this)).transform.position));
-        ((UnityEngine.Component) (this)).transform.LookAt(((UnityEngine.Component) (this)).transform.position, cameraDirection);
+        ((UnityEngine.Component) (this)).transform.LookAt(((UnityEngine.Component) (this)).transform.position + cameraDirection);
     }
 
     public void Main()

@@ -233,7 +233,7 @@ public class mouseCursor3D : MonoBehaviour
 
 	public IEnumerator TypeText () 
 		{   
-		for (q = q; q < hitText.Length -1; q++)
+		for (; q < hitText.Length -1; )
 			{
 			q += 1;
 			infoText.text += hitText[q];
