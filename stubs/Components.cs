@@ -172,22 +172,23 @@ namespace UnityEngine
 		public bool loop;
 		public bool playOnAwake = true;
 		public AudioClip lastPlayed;
-		float playedAt = -1;
+		AudioClip playing;
+		float playedAt;
 
 		public bool isPlaying
 		{
-			get { return playedAt >= 0 && clip != null && (loop || Time.time < playedAt + clip.length); }
+			get { return playing != null && (loop || Time.time < playedAt + playing.length); }
 		}
 
 		public void Play()
 		{
 			playedAt = Time.time;
-			lastPlayed = clip;
+			playing = lastPlayed = clip;
 		}
 
 		public void Stop()
 		{
-			playedAt = -1;
+			playing = null;
 		}
 
 		public void PlayOneShot(AudioClip clip)
