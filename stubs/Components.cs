@@ -76,8 +76,6 @@ namespace UnityEngine
 	public enum CollisionFlags
 	{
 		None = 0,
-		Sides = 1,
-		Above = 2,
 		Below = 4
 	}
 
@@ -102,13 +100,12 @@ namespace UnityEngine
 
 	public class Rigidbody : Component
 	{
-		public float mass = 1;
-		public bool useGravity = true;
 		public Vector3 velocity;
 
+		// A mass of 1: the force adds to the velocity over one step.
 		public void AddForce(Vector3 force)
 		{
-			velocity = velocity + force / mass * Time.deltaTime;
+			velocity = velocity + force * Time.deltaTime;
 		}
 	}
 
@@ -381,17 +378,13 @@ namespace UnityEngine
 		public Mesh mesh;
 	}
 
-	public class GUIElement : Behaviour
-	{
-	}
-
-	public class GUITexture : GUIElement
+	public class GUITexture : Behaviour
 	{
 		public Color color;
 		public Texture texture;
 	}
 
-	public class GUIText : GUIElement
+	public class GUIText : Behaviour
 	{
 		public string text = "";
 		public Material material;

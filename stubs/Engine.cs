@@ -87,7 +87,7 @@ namespace UnityEngine
 			Each("FixedUpdate");
 			foreach (Rigidbody body in Active<Rigidbody>())
 			{
-				if (body.useGravity) body.velocity.y -= 9.81f * Time.deltaTime;
+				body.velocity.y -= 9.81f * Time.deltaTime;
 				body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
 			}
 			Triggers();
