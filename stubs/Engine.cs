@@ -71,6 +71,9 @@ namespace UnityEngine
 			keysBefore.Clear();
 			axes.Clear();
 			mousePosition = Vector3.zero;
+			Screen.width = 1024;
+			Screen.height = 768;
+			Screen.showCursor = true;
 			quitAsked = false;
 			Application.loadedLevel = 0;
 			Random.generator = new System.Random(0);
