@@ -111,8 +111,11 @@ public static class Example
 		float shown = 0, last = -1;
 		StepUntil(() =>
 		{
-			if (world.worldBalance >= shown + 10) Console.WriteLine(world.debugGUI.text);
-			if (world.worldBalance >= shown + 10) shown += 10;
+			if (world.worldBalance >= shown + 10)
+			{
+				Console.WriteLine(world.debugGUI.text);
+				shown += 10;
+			}
 			bool done = world.worldBalance == last;
 			last = world.worldBalance;
 			return done;

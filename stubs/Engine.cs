@@ -114,8 +114,9 @@ namespace UnityEngine
 				{
 					if (!state.playing) continue;
 					state.time += Time.deltaTime;
-					if (state.time >= state.length) state.playing = false;
-					if (!state.playing) state.time = 0;
+					if (state.time < state.length) continue;
+					state.playing = false;
+					state.time = 0;
 				}
 			}
 			Each("LateUpdate");
