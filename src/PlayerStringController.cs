@@ -207,7 +207,9 @@ public class PlayerStringController : MonoBehaviour
                 }
             }
         }
-        // Movement runs after input, so a target change made in this step takes effect at once.
+        // Movement runs after input, and the distances are measured again, so a target change
+        // made in this step takes effect at once.
+        _procedure.calculateDistances();
         _procedure.moveThisString();
         // The spawner's SpawnerControl receives the current target and idle object on every step
         // that gets past the pause test.

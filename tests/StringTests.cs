@@ -90,6 +90,32 @@ public class StringTests : SceneTest
 	}
 
 	[Fact]
+	public void PlayerStringController_ReleasedAwayFromTheConnectorsFliesBackToItsIdleObject()
+	{
+		MainCamera();
+		SharedGameVars v = Make<SharedGameVars>("01_Player Strings Target");
+		v.transform.position = new Vector3(4, 0, 0);
+		Make<Light>("StringPull Glow");
+		SpawnerDefinitions def = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
+		def.GetComponent<SpawnerControl>().enabled = false;
+		PlayerStringController s = Make<PlayerStringController>("Light", typeof(TrailRenderer));
+		(s.StringOrbitTargetObj = new GameObject("Orbit")).transform.parent = s.transform.parent = new GameObject("String").transform;
+		s.spawnedBy = s.sourceObject = def.gameObject;
+		s.idleObject = def.idleObject = Make<stringsTargetDefinitions>("Idle").gameObject;
+		s.idleObject.transform.position = new Vector3(-4, 0, 0);
+		(s.connectorObject1 = new GameObject("Connector 1")).transform.position = new Vector3(4, 0, 10);
+		(s.connectorObject2 = new GameObject("Connector 2")).transform.position = new Vector3(4, 0, -10);
+		s.maxLength = 15;
+		s.maxStringLife = 2500;
+		Engine.SetMouseButton(0, true);
+		Run(150);
+		Engine.SetMouseButton(0, false);
+		Run(400);
+		Assert.Same(s.idleObject, s.followThisObject);
+		Assert.InRange(Vector3.Distance(s.transform.position, s.idleObject.transform.position), 0.9f, 1.5f);
+	}
+
+	[Fact]
 	public void OrbitStringController_Fire1PullsTheStringToThePlayer()
 	{
 		MainCamera();
