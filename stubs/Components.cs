@@ -119,12 +119,16 @@ namespace UnityEngine
 		public float time;
 		public float length;
 		internal bool playing;
+		internal AnimationClip clip;
 	}
 
 	public class Animation : Behaviour
 	{
 		internal Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 		public string lastPlayed;
+		public AnimationClip clip;
+		public bool playAutomatically = true;
+		internal bool autoPlayed;
 
 		public AnimationState this[string name]
 		{
@@ -137,7 +141,7 @@ namespace UnityEngine
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
-			states[newName] = new AnimationState { length = clip.length };
+			states[newName] = new AnimationState { length = clip.length, clip = clip };
 		}
 
 		public bool Play(string animation)

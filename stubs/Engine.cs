@@ -110,6 +110,12 @@ namespace UnityEngine
 			}
 			foreach (Animation a in Active<Animation>())
 			{
+				// The default clip starts by itself the first time the loop meets its Animation.
+				if (a.playAutomatically && a.clip && !a.autoPlayed)
+				{
+					a.autoPlayed = true;
+					foreach (KeyValuePair<string, AnimationState> named in a.states) if (named.Value.clip == a.clip) a.Play(named.Key);
+				}
 				foreach (AnimationState state in a.states.Values)
 				{
 					if (!state.playing) continue;
@@ -184,7 +190,15 @@ namespace UnityEngine
 			RaycastHit hit;
 			if (Input.GetMouseButtonDown(0))
 			{
-				mouseTarget = cam != null && Physics.Raycast(cam.ScreenPointToRay(mousePosition), out hit) ? hit.collider.gameObject : null;
+				// A GUITexture covers its localScale of the screen, centred at its position in
+				// screen fractions, and takes the click before any collider.
+				mouseTarget = null;
+				foreach (GUITexture g in Active<GUITexture>())
+				{
+					Vector3 p = g.transform.position, size = g.transform.localScale;
+					if (!mouseTarget && g.enabled && Mathf.Abs(mousePosition.x - p.x * Screen.width) < size.x * Screen.width / 2 && Mathf.Abs(mousePosition.y - p.y * Screen.height) < size.y * Screen.height / 2) mouseTarget = g.gameObject;
+				}
+				if (!mouseTarget) mouseTarget = cam != null && Physics.Raycast(cam.ScreenPointToRay(mousePosition), out hit) ? hit.collider.gameObject : null;
 				if (mouseTarget) SendMessage(mouseTarget, "OnMouseDown", null);
 			}
 			else if (Input.GetMouseButtonUp(0))

@@ -44,8 +44,8 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void titleScreenLoadLevel_MouseDownFadesInThenLoadsTheLevel()
 	{
-		MainCamera();
-		titleScreenLoadLevel t = Make<titleScreenLoadLevel>("Title", typeof(GUITexture), typeof(Collider));
+		titleScreenLoadLevel t = Make<titleScreenLoadLevel>("Title", typeof(GUITexture));
+		t.transform.position = new Vector3(0.5f, 0.5f, 0);
 		t.nextLevelID = 2;
 		Engine.mousePosition = new Vector3(512, 384, 0);
 		Engine.SetMouseButton(0, true);

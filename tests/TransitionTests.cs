@@ -201,13 +201,12 @@ public class TransitionTests : SceneTest
 		t.TextDisplay1 = t.TextDisplay2 = t.TextDisplay3 = t.TextDisplay4 = Make<TextMesh>("Text");
 		t.topElement = new GameObject("Top");
 		t.botElement = new GameObject("Bottom");
-		t.animation.AddClip(new AnimationClip { length = 3 }, "Take 001");
+		t.animation.AddClip(t.animation.clip = new AnimationClip { length = 3 }, "Take 001");
 		t.audio.clip = new AudioClip { length = 1 };
 		w.worldBalance = 100;
 		Run(1);
 		Assert.False(t.topElement.active || t.botElement.active);
 		w.startedTransition = true;
-		t.animation.Play("Take 001");
 		Run(700);
 		Assert.False(w.enableCameraFlicker);
 		Run(100);
