@@ -63,12 +63,12 @@ public class StringTests : SceneTest
 		Assert.Same(d.soundConnect, d.audio.lastPlayed);
 	}
 
-	[Fact]
-	public void PlayerStringController_Fire1PullsItToThePlayerAndDropsItOnConnector1()
+	// The player's pull target at player, its glow, a spawner and one string of it, as the spawner
+	// makes it.
+	PlayerStringController PlayerString(Vector3 player)
 	{
 		MainCamera();
-		SharedGameVars v = Make<SharedGameVars>("01_Player Strings Target");
-		v.transform.position = new Vector3(4, 0, 0);
+		Make<SharedGameVars>("01_Player Strings Target").transform.position = player;
 		Make<Light>("StringPull Glow");
 		SpawnerDefinitions def = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
 		def.GetComponent<SpawnerControl>().enabled = false;
@@ -76,37 +76,33 @@ public class StringTests : SceneTest
 		(s.StringOrbitTargetObj = new GameObject("Orbit")).transform.parent = s.transform.parent = new GameObject("String").transform;
 		s.spawnedBy = s.sourceObject = def.gameObject;
 		s.idleObject = def.idleObject = Make<stringsTargetDefinitions>("Idle").gameObject;
-		s.connectorObject1 = Make<stringsTargetDefinitions>("Connector 1").gameObject;
-		s.connectorObject1.transform.position = new Vector3(4, 0, 2);
 		s.maxLength = 15;
 		s.maxStringLife = 2500;
+		return s;
+	}
+
+	[Fact]
+	public void PlayerStringController_Fire1PullsItToThePlayerAndDropsItOnConnector1()
+	{
+		PlayerStringController s = PlayerString(new Vector3(4, 0, 0));
+		s.connectorObject1 = Make<stringsTargetDefinitions>("Connector 1").gameObject;
+		s.connectorObject1.transform.position = new Vector3(4, 0, 2);
 		Engine.SetMouseButton(0, true);
 		Run(150);
-		Assert.InRange(Vector3.Distance(s.transform.position, v.transform.position), 0.5f, 1.6f);
+		Assert.InRange(Vector3.Distance(s.transform.position, s.playerObject.transform.position), 0.5f, 1.6f);
 		Engine.SetMouseButton(0, false);
 		Run(1);
 		Assert.Same(s.connectorObject1, s.followThisObject);
-		Assert.Same(s.connectorObject1, def.idleObject);
+		Assert.Same(s.connectorObject1, s.spawnedBy.GetComponent<SpawnerDefinitions>().idleObject);
 	}
 
 	[Fact]
 	public void PlayerStringController_ReleasedAwayFromTheConnectorsFliesBackToItsIdleObject()
 	{
-		MainCamera();
-		SharedGameVars v = Make<SharedGameVars>("01_Player Strings Target");
-		v.transform.position = new Vector3(4, 0, 0);
-		Make<Light>("StringPull Glow");
-		SpawnerDefinitions def = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
-		def.GetComponent<SpawnerControl>().enabled = false;
-		PlayerStringController s = Make<PlayerStringController>("Light", typeof(TrailRenderer));
-		(s.StringOrbitTargetObj = new GameObject("Orbit")).transform.parent = s.transform.parent = new GameObject("String").transform;
-		s.spawnedBy = s.sourceObject = def.gameObject;
-		s.idleObject = def.idleObject = Make<stringsTargetDefinitions>("Idle").gameObject;
+		PlayerStringController s = PlayerString(new Vector3(4, 0, 0));
 		s.idleObject.transform.position = new Vector3(-4, 0, 0);
 		(s.connectorObject1 = new GameObject("Connector 1")).transform.position = new Vector3(4, 0, 10);
 		(s.connectorObject2 = new GameObject("Connector 2")).transform.position = new Vector3(4, 0, -10);
-		s.maxLength = 15;
-		s.maxStringLife = 2500;
 		Engine.SetMouseButton(0, true);
 		Run(150);
 		Engine.SetMouseButton(0, false);
@@ -262,25 +258,14 @@ public class StringTests : SceneTest
 	[Fact]
 	public void PlayerStringController_DropsOnConnector2WhenConnector1IsBeyond3_5()
 	{
-		MainCamera();
-		SharedGameVars v = Make<SharedGameVars>("01_Player Strings Target");
-		v.transform.position = new Vector3(2, 0, 0);
-		Make<Light>("StringPull Glow");
-		SpawnerDefinitions def = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
-		def.GetComponent<SpawnerControl>().enabled = false;
-		PlayerStringController s = Make<PlayerStringController>("Light", typeof(TrailRenderer));
-		(s.StringOrbitTargetObj = new GameObject("Orbit")).transform.parent = s.transform.parent = new GameObject("String").transform;
-		s.spawnedBy = s.sourceObject = def.gameObject;
-		s.idleObject = def.idleObject = Make<stringsTargetDefinitions>("Idle").gameObject;
+		PlayerStringController s = PlayerString(new Vector3(2, 0, 0));
 		(s.connectorObject1 = new GameObject("Connector 1")).transform.position = new Vector3(2, 0, 4);
 		(s.connectorObject2 = new GameObject("Connector 2")).transform.position = new Vector3(2, 0, -3);
-		s.maxLength = 15;
-		s.maxStringLife = 2500;
 		Engine.SetMouseButton(0, true);
 		Run(1);
 		Engine.SetMouseButton(0, false);
 		Run(1);
-		Assert.Same(s.connectorObject2, def.idleObject);
+		Assert.Same(s.connectorObject2, s.spawnedBy.GetComponent<SpawnerDefinitions>().idleObject);
 		Assert.Same(s.connectorObject2, s.followThisObject);
 	}
 
