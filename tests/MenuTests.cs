@@ -4,12 +4,12 @@ using Xunit;
 // Title, console and menus: one test per job, then the rules they rest on.
 public class MenuTests : SceneTest
 {
-	[Fact]
-	public void MenuInteraction_HoverLightsItemAndReleaseOnItem1FadesThenLoads()
+	// The menu: items g[0..2] in a row at x = -3, 0 and 3 before the main camera, their panels
+	// g[3..5] and the hidden about text g[6].
+	MenuInteraction Menu(GameObject[] g)
 	{
 		MainCamera();
 		MenuInteraction m = Make<MenuInteraction>("Menu", typeof(AudioSource));
-		GameObject[] g = new GameObject[7];
 		for (int i = 0; i < 7; i++) g[i] = new GameObject("m" + i);
 		for (int i = 0; i < 3; i++) { g[i].AddComponent<MeshRenderer>(); g[i].AddComponent<Collider>(); g[i].transform.position = new Vector3(3 * i - 3, 0, 0); }
 		m.menuItem1 = g[0]; m.menuItem2 = g[1]; m.menuItem3 = g[2];
@@ -17,6 +17,14 @@ public class MenuTests : SceneTest
 		m.aboutText = g[6]; g[6].active = false;
 		m.GUIFader = Make<GUITexture>("Fader").gameObject;
 		m.mouseOverColor = Color.red;
+		return m;
+	}
+
+	[Fact]
+	public void MenuInteraction_HoverLightsItemAndReleaseOnItem1FadesThenLoads()
+	{
+		GameObject[] g = new GameObject[7];
+		MenuInteraction m = Menu(g);
 		m.nextLevelID = 3;
 		Engine.mousePosition = new Vector3(312, 384, 0);
 		Run(1);
@@ -150,16 +158,8 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void MenuInteraction_AboutTextKeepsItem2LitUntilItem1IsClicked()
 	{
-		MainCamera();
-		MenuInteraction m = Make<MenuInteraction>("Menu", typeof(AudioSource));
 		GameObject[] g = new GameObject[7];
-		for (int i = 0; i < 7; i++) g[i] = new GameObject("m" + i);
-		for (int i = 0; i < 3; i++) { g[i].AddComponent<MeshRenderer>(); g[i].AddComponent<Collider>(); g[i].transform.position = new Vector3(3 * i - 3, 0, 0); }
-		m.menuItem1 = g[0]; m.menuItem2 = g[1]; m.menuItem3 = g[2];
-		m.item1Panel = g[3]; m.item2Panel = g[4]; m.item3Panel = g[5];
-		m.aboutText = g[6]; g[6].active = false;
-		m.GUIFader = Make<GUITexture>("Fader").gameObject;
-		m.mouseOverColor = Color.red;
+		MenuInteraction m = Menu(g);
 		Engine.mousePosition = new Vector3(512, 384, 0);
 		Engine.SetMouseButton(0, true);
 		Run(1);
@@ -187,16 +187,8 @@ public class MenuTests : SceneTest
 	[Fact]
 	public void MenuInteraction_OtherHitOrNoHitResetsToItem1sStartColour_ReleaseOnItem3Quits()
 	{
-		MainCamera();
-		MenuInteraction m = Make<MenuInteraction>("Menu", typeof(AudioSource));
 		GameObject[] g = new GameObject[7];
-		for (int i = 0; i < 7; i++) g[i] = new GameObject("m" + i);
-		for (int i = 0; i < 3; i++) { g[i].AddComponent<MeshRenderer>(); g[i].AddComponent<Collider>(); g[i].transform.position = new Vector3(3 * i - 3, 0, 0); }
-		m.menuItem1 = g[0]; m.menuItem2 = g[1]; m.menuItem3 = g[2];
-		m.item1Panel = g[3]; m.item2Panel = g[4]; m.item3Panel = g[5];
-		m.aboutText = g[6]; g[6].active = false;
-		m.GUIFader = Make<GUITexture>("Fader").gameObject;
-		m.mouseOverColor = Color.red;
+		MenuInteraction m = Menu(g);
 		m.origColor = Color.green;
 		g[0].renderer.material.color = Color.blue;
 		Make<Collider>("Wall").transform.position = new Vector3(6, 0, 0);

@@ -181,8 +181,9 @@ public class WorldTests : SceneTest
 		Assert.True(w.cameraCtrlEnabled);
 	}
 
-	[Fact]
-	public void WorldChange_world_02_TheTreeDockingEnablesTheTreeSpawnerAndAddsItsPoints()
+	// World Control, active and held, with WorldChange_world_02, its three dockings and every object
+	// it changes; both spawners are held.
+	WorldChange_world_02 World02()
 	{
 		WorldControl w = Make<WorldControl>("World Control", typeof(AudioSource));
 		w.enabled = false;
@@ -204,6 +205,15 @@ public class WorldTests : SceneTest
 		c.smog = Make<ParticleAnimator>("Smog", typeof(ParticleEmitter)).gameObject;
 		c.factorySmog = Make<ParticleAnimator>("Factory").gameObject;
 		c.trees = new GameObject("Trees");
+		return c;
+	}
+
+	[Fact]
+	public void WorldChange_world_02_TheTreeDockingEnablesTheTreeSpawnerAndAddsItsPoints()
+	{
+		WorldChange_world_02 c = World02();
+		WorldControl w = c.GetComponent<WorldControl>();
+		SpawnerControl ws = c.waterSpawner.GetComponent<SpawnerControl>(), ts = c.treeSpawner.GetComponent<SpawnerControl>();
 		w.docking1ConnectedTo = w.possibleDocking2;
 		Run(300);
 		Assert.True(ts.spawnerEnabled && c.treeDragger.active);
@@ -215,26 +225,9 @@ public class WorldTests : SceneTest
 	[Fact]
 	public void WorldChange_world_02_Docking3OnDocking1TurnsTheWaterGreenAndSwitchesThePipes()
 	{
-		WorldControl w = Make<WorldControl>("World Control", typeof(AudioSource));
-		w.enabled = false;
-		w.worldActive = true;
-		WorldChange_world_02 c = w.gameObject.AddComponent<WorldChange_world_02>();
-		w.possibleDocking1 = new GameObject("Docking 1");
-		w.possibleDocking2 = new GameObject("Docking 2");
-		w.possibleDocking3 = new GameObject("Docking 3");
-		c.water = Make<MeshRenderer>("Water").gameObject;
-		c.waterUG = Make<MeshRenderer>("UG").gameObject;
-		c.pipeIntoWater = Make<ParticleEmitter>("In").gameObject;
-		c.pipeIntoOutside = Make<ParticleEmitter>("Out").gameObject;
-		SpawnerControl ws = Make<SpawnerControl>("WS"), ts = Make<SpawnerControl>("TS");
-		ws.enabled = ts.enabled = false;
-		c.waterSpawner = ws.gameObject;
-		c.treeSpawner = ts.gameObject;
-		c.waterDragger = new GameObject("WD");
-		c.treeDragger = new GameObject("TD");
-		c.smog = Make<ParticleAnimator>("Smog", typeof(ParticleEmitter)).gameObject;
-		c.factorySmog = Make<ParticleAnimator>("Factory").gameObject;
-		c.trees = new GameObject("Trees");
+		WorldChange_world_02 c = World02();
+		WorldControl w = c.GetComponent<WorldControl>();
+		SpawnerControl ws = c.waterSpawner.GetComponent<SpawnerControl>();
 		c.greenWater = Color.green;
 		Run(100);
 		Assert.Equal(Color.white, c.water.renderer.material.color);
@@ -251,26 +244,8 @@ public class WorldTests : SceneTest
 	[Fact]
 	public void WorldChange_world_02_TheSmogDockingWhitensTheSmogThenStopsItAndGraysItOnDisconnect()
 	{
-		WorldControl w = Make<WorldControl>("World Control", typeof(AudioSource));
-		w.enabled = false;
-		w.worldActive = true;
-		WorldChange_world_02 c = w.gameObject.AddComponent<WorldChange_world_02>();
-		w.possibleDocking1 = new GameObject("Docking 1");
-		w.possibleDocking2 = new GameObject("Docking 2");
-		w.possibleDocking3 = new GameObject("Docking 3");
-		c.water = Make<MeshRenderer>("Water").gameObject;
-		c.waterUG = Make<MeshRenderer>("UG").gameObject;
-		c.pipeIntoWater = Make<ParticleEmitter>("In").gameObject;
-		c.pipeIntoOutside = Make<ParticleEmitter>("Out").gameObject;
-		SpawnerControl ws = Make<SpawnerControl>("WS"), ts = Make<SpawnerControl>("TS");
-		ws.enabled = ts.enabled = false;
-		c.waterSpawner = ws.gameObject;
-		c.treeSpawner = ts.gameObject;
-		c.waterDragger = new GameObject("WD");
-		c.treeDragger = new GameObject("TD");
-		c.smog = Make<ParticleAnimator>("Smog", typeof(ParticleEmitter)).gameObject;
-		c.factorySmog = Make<ParticleAnimator>("Factory").gameObject;
-		c.trees = new GameObject("Trees");
+		WorldChange_world_02 c = World02();
+		WorldControl w = c.GetComponent<WorldControl>();
 		c.smogWhite = Color.white;
 		c.smogGray = Color.red;
 		ParticleAnimator smog = c.smog.GetComponent<ParticleAnimator>();
