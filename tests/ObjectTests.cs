@@ -6,17 +6,26 @@ using Xunit;
 // Camera, player and objects (jobs 39-53; faceToCam's test is in FaultTests).
 public class ObjectTests : SceneTest
 {
-	[Fact]
-	public void ControllerCamera_OrbitsTheTargetWithTheMouseAndItsSound()
+	// The main camera's ControllerCamera around a point-sized target, with World Control held and
+	// camera control enabled or not.
+	ControllerCamera CameraOverTheWorld(bool controlEnabled)
 	{
 		WorldControl wc = Make<WorldControl>("World Control");
 		wc.enabled = false;
-		wc.cameraCtrlEnabled = true;
+		wc.cameraCtrlEnabled = controlEnabled;
 		ControllerCamera cc = Make<ControllerCamera>("Main Camera", typeof(Camera), typeof(AudioSource), typeof(NoiseEffect), typeof(ColorCorrectionEffect), typeof(GlowEffect), typeof(GrayscaleEffect));
 		cc.worldController = wc.gameObject;
 		cc.worldTop = cc.target = new GameObject("Target").transform;
 		cc.target.localScale = Vector3.zero;
 		cc.otherLight = Make<Light>("Light");
+		return cc;
+	}
+
+	[Fact]
+	public void ControllerCamera_OrbitsTheTargetWithTheMouseAndItsSound()
+	{
+		ControllerCamera cc = CameraOverTheWorld(true);
+		WorldControl wc = cc.worldController.GetComponent<WorldControl>();
 		cc.audio.clip = new AudioClip { length = 9 };
 		cc.transform.rotation = Quaternion.Euler(30, 0, 0);
 		Engine.SetAxis("Mouse X", 1.5f);
@@ -33,14 +42,9 @@ public class ObjectTests : SceneTest
 	[Fact]
 	public void ControllerCamera_SwitchesBetweenTheAboveAndBelowLook()
 	{
-		WorldControl wc = Make<WorldControl>("World Control");
-		wc.enabled = false;
-		wc.cameraCtrlEnabled = true;
-		ControllerCamera cc = Make<ControllerCamera>("Main Camera", typeof(Camera), typeof(AudioSource), typeof(NoiseEffect), typeof(ColorCorrectionEffect), typeof(GlowEffect), typeof(GrayscaleEffect));
-		cc.worldController = wc.gameObject;
-		cc.worldTop = cc.target = new GameObject("Target").transform;
+		ControllerCamera cc = CameraOverTheWorld(true);
+		WorldControl wc = cc.worldController.GetComponent<WorldControl>();
 		cc.target.localScale = new Vector3(1, 10, 1);
-		cc.otherLight = Make<Light>("Light");
 		cc.transferSound = new AudioClip();
 		cc.camera.backgroundColor = Color.blue;
 		cc.target.position = new Vector3(0, -5, 0);
@@ -70,13 +74,8 @@ public class ObjectTests : SceneTest
 	[Fact]
 	public void ControllerCamera_ZoomsWithinItsLimitsOnlyWhileControlIsEnabled()
 	{
-		WorldControl wc = Make<WorldControl>("World Control");
-		wc.enabled = false;
-		ControllerCamera cc = Make<ControllerCamera>("Main Camera", typeof(Camera), typeof(AudioSource), typeof(NoiseEffect), typeof(ColorCorrectionEffect), typeof(GlowEffect), typeof(GrayscaleEffect));
-		cc.worldController = wc.gameObject;
-		cc.worldTop = cc.target = new GameObject("Target").transform;
-		cc.target.localScale = Vector3.zero;
-		cc.otherLight = Make<Light>("Light");
+		ControllerCamera cc = CameraOverTheWorld(false);
+		WorldControl wc = cc.worldController.GetComponent<WorldControl>();
 		Engine.SetAxis("Mouse ScrollWheel", 1e4f);
 		Run(1);
 		Assert.Equal(10, cc.distance);
@@ -92,14 +91,7 @@ public class ObjectTests : SceneTest
 	[Fact]
 	public void ControllerCamera_DragsItsRigOnlyOverTheWorld()
 	{
-		WorldControl wc = Make<WorldControl>("World Control");
-		wc.enabled = false;
-		wc.cameraCtrlEnabled = true;
-		ControllerCamera cc = Make<ControllerCamera>("Main Camera", typeof(Camera), typeof(AudioSource), typeof(NoiseEffect), typeof(ColorCorrectionEffect), typeof(GlowEffect), typeof(GrayscaleEffect));
-		cc.worldController = wc.gameObject;
-		cc.worldTop = cc.target = new GameObject("Target").transform;
-		cc.target.localScale = Vector3.zero;
-		cc.otherLight = Make<Light>("Light");
+		ControllerCamera cc = CameraOverTheWorld(true);
 		cc.gameObject.tag = "MainCamera";
 		cc.draggingEnabled = true;
 		cc.xSpeed = 0;
@@ -120,14 +112,9 @@ public class ObjectTests : SceneTest
 	[Fact]
 	public void ControllerCamera_DoesNotOrbitWhileThePlayerPullsStrings()
 	{
-		WorldControl wc = Make<WorldControl>("World Control");
-		wc.enabled = false;
-		wc.cameraCtrlEnabled = wc.playerIsPullingStrings = true;
-		ControllerCamera cc = Make<ControllerCamera>("Main Camera", typeof(Camera), typeof(AudioSource), typeof(NoiseEffect), typeof(ColorCorrectionEffect), typeof(GlowEffect), typeof(GrayscaleEffect));
-		cc.worldController = wc.gameObject;
-		cc.worldTop = cc.target = new GameObject("Target").transform;
-		cc.target.localScale = Vector3.zero;
-		cc.otherLight = Make<Light>("Light");
+		ControllerCamera cc = CameraOverTheWorld(true);
+		WorldControl wc = cc.worldController.GetComponent<WorldControl>();
+		wc.playerIsPullingStrings = true;
 		cc.transform.rotation = Quaternion.Euler(30, 0, 0);
 		Engine.SetAxis("Mouse X", 1.5f);
 		Engine.SetMouseButton(1, true);
