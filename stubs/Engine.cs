@@ -33,6 +33,9 @@ namespace UnityEngine
 
 		public static Vector3 mousePosition;
 		public static bool quitAsked;
+		// Physics steps in the next frames: 0 makes a frame with no FixedUpdate, as at a high frame
+		// rate.
+		public static int physicsSteps = 1;
 
 		public static void SetMouseButton(int button, bool down)
 		{
@@ -75,6 +78,7 @@ namespace UnityEngine
 			Screen.height = 768;
 			Screen.showCursor = true;
 			quitAsked = false;
+			physicsSteps = 1;
 			Application.loadedLevel = 0;
 			Random.generator = new System.Random(0);
 			RenderTexture.active = null;
@@ -84,16 +88,19 @@ namespace UnityEngine
 		}
 
 		// One frame: FixedUpdate, physics and triggers, mouse events, Update, coroutines and
-		// Invoke, animation, LateUpdate, then OnPreRender for each camera.
+		// Invoke, animation, LateUpdate, then OnPreRender and OnPostRender for each camera.
 		public static void Frame()
 		{
-			Each("FixedUpdate");
-			foreach (Rigidbody body in Active<Rigidbody>())
+			for (int step = 0; step < physicsSteps; step++)
 			{
-				body.velocity.y -= 9.81f * Time.deltaTime;
-				body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
+				Each("FixedUpdate");
+				foreach (Rigidbody body in Active<Rigidbody>())
+				{
+					body.velocity.y -= 9.81f * Time.deltaTime;
+					body.transform.position = body.transform.position + body.velocity * Time.deltaTime;
+				}
+				Triggers();
 			}
-			Triggers();
 			StartPending();
 			MouseEvents();
 			Each("Update");
@@ -126,7 +133,12 @@ namespace UnityEngine
 				}
 			}
 			Each("LateUpdate");
-			foreach (Camera c in Active<Camera>()) if (c.enabled) SendMessage(c.gameObject, "OnPreRender", null);
+			foreach (Camera c in Active<Camera>())
+			{
+				if (!c.enabled) continue;
+				SendMessage(c.gameObject, "OnPreRender", null);
+				SendMessage(c.gameObject, "OnPostRender", null);
+			}
 			Array.Copy(mouse, mouseBefore, 3);
 			keysBefore = new HashSet<string>(keys);
 			frame++;
@@ -303,7 +315,8 @@ namespace UnityEngine
 	{
 		public static int loadedLevel;
 
-		public static string dataPath { get { return AppContext.BaseDirectory + "Data"; } }
+		// The player's data folder, which is always there.
+		public static string dataPath { get { return System.IO.Directory.CreateDirectory(AppContext.BaseDirectory + "Data").FullName; } }
 
 		// Loading a scene is the host's part: the level asked for is recorded.
 		public static void LoadLevel(int index)

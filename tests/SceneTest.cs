@@ -35,4 +35,15 @@ public abstract class SceneTest
 	{
 		for (int i = 0; i < frames; i++) Engine.Frame();
 	}
+
+	// Lets a mouse button go in a frame with no physics step, as at a high frame rate, then runs a
+	// frame with one.
+	protected static void ReleaseInAFrameWithNoPhysicsStep(int button)
+	{
+		Engine.SetMouseButton(button, false);
+		Engine.physicsSteps = 0;
+		Run(1);
+		Engine.physicsSteps = 1;
+		Run(1);
+	}
 }
