@@ -1,7 +1,8 @@
 /*
  * Gives one camera its own fog, ambient light, halo and flare strength by writing stored values
- * into the global RenderSettings just before that camera renders. The stored values default to the
- * scene's settings when the component is created or reset in the editor.
+ * into the global RenderSettings just before that camera renders, and putting the global values
+ * back after it. The stored values default to the scene's settings when the component is created
+ * or reset in the editor.
  */
 using System;
 using UnityEngine;
@@ -18,6 +19,12 @@ public class CameraRenderSettings2 : MonoBehaviour
     public Color ambientLight;
     public float haloStrength;
     public float flareStrength;
+    private bool globalFog;
+    private Color globalFogColor;
+    private float globalFogDensity;
+    private Color globalAmbientLight;
+    private float globalHaloStrength;
+    private float globalFlareStrength;
 
     public CameraRenderSettings2()
     {
@@ -33,13 +40,29 @@ public class CameraRenderSettings2 : MonoBehaviour
 
     public virtual void OnPreRender()
     {
-        // These values remain in RenderSettings after this camera renders.
+        // The global values are kept for OnPostRender, so other cameras render with them.
+        this.globalFog = RenderSettings.fog;
+        this.globalFogColor = RenderSettings.fogColor;
+        this.globalFogDensity = RenderSettings.fogDensity;
+        this.globalAmbientLight = RenderSettings.ambientLight;
+        this.globalHaloStrength = RenderSettings.haloStrength;
+        this.globalFlareStrength = RenderSettings.flareStrength;
         RenderSettings.fog = this.fog;
         RenderSettings.fogColor = this.fogColor;
         RenderSettings.fogDensity = this.fogDensity;
         RenderSettings.ambientLight = this.ambientLight;
         RenderSettings.haloStrength = this.haloStrength;
         RenderSettings.flareStrength = this.flareStrength;
+    }
+
+    public virtual void OnPostRender()
+    {
+        RenderSettings.fog = this.globalFog;
+        RenderSettings.fogColor = this.globalFogColor;
+        RenderSettings.fogDensity = this.globalFogDensity;
+        RenderSettings.ambientLight = this.globalAmbientLight;
+        RenderSettings.haloStrength = this.globalHaloStrength;
+        RenderSettings.flareStrength = this.globalFlareStrength;
     }
 
     public virtual void Reset()

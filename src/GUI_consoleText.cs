@@ -1,9 +1,9 @@
 /*
  * Types a console text onto a GUIText one character at a time with a typing sound, then plays a
  * completion sound and loads level nextLevelID. Start picks the text by useTextID. FixedUpdate
- * starts a new TypeText coroutine every physics step, and all of them share typedCharIndex. As a
- * result each character is added once, while the typing speed grows with the number of coroutines
- * running. idleCounter counts physics steps and drives a small upward scroll once typing is done.
+ * starts one TypeText coroutine, which types a character every letterPause; once typing is done it
+ * starts a new one every physics step, and these share typedCharIndex. idleCounter counts physics
+ * steps and drives a small upward scroll once typing is done.
  */
 using System;
 using System.Collections;
@@ -82,7 +82,10 @@ public class GUI_consoleText : UnityEngine.MonoBehaviour
 
 	public void FixedUpdate()
 	{
-		this.StartCoroutine(this.TypeText());
+		if (this.typedCharIndex < 0 || this.typedCharIndex >= this.cText.Length - 1)
+		{
+			this.StartCoroutine(this.TypeText());
+		}
 		this.idleCounter++;
 		// After 400 characters, the counter is reset every 30 steps.
 		if (this.typedCharIndex > 400)

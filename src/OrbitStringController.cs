@@ -34,6 +34,14 @@ public class OrbitStringController : MonoBehaviour
     /// </summary>
     private int z;
     private int u;
+    /// <summary>
+    /// Set once the string has died, so the spawner's count is lowered only once.
+    /// </summary>
+    private bool deadCountSet;
+    /// <summary>
+    /// Fire1 as the last physics step saw it; a release is seen even in a frame with no step.
+    /// </summary>
+    private bool fireHeld;
     private Vector3 rndV;
     /// <summary>
     /// Orbit radius, held fixed between axis changes.
@@ -85,6 +93,7 @@ public class OrbitStringController : MonoBehaviour
         object o = this.GetComponent(typeof(TrailRenderer));
         Boo.Lang.Runtime.RuntimeServices.SetProperty(o, "material", this.stringMaterial);
         this.followThisObject = this.idleObject;
+        this.fireHeld = Input.GetButton("Fire1");
     }
 
     public virtual void FixedUpdate()
@@ -182,7 +191,7 @@ public class OrbitStringController : MonoBehaviour
             // Release frees the shared pull and drops the string on the first connector that is
             // within 3.5 units of both the player and the string. The chosen connector also
             // becomes the spawner's idle object.
-            if (Input.GetButtonUp("Fire1"))
+            if (this.fireHeld && !Input.GetButton("Fire1"))
             {
                 if (this.mCamera.camera.cullingMask != -513)
                 {
@@ -208,6 +217,7 @@ public class OrbitStringController : MonoBehaviour
                     this.pullGlow.light.enabled = false;
                 }
             }
+            this.fireHeld = Input.GetButton("Fire1");
             // Direction from the target to the string, negated below so the step moves toward the
             // target.
             this.moveDirection = this.transform.position - this.followThisObject.transform.position;
@@ -257,10 +267,11 @@ public class OrbitStringController : MonoBehaviour
             }
         }
         // Once the string has lived past maxStringLife steps, it pauses and the spawner's
-        // spawnedAmount drops by one. u then restarts from 1.
-        if (this.u > this.maxStringLife)
+        // spawnedAmount drops by one, once. u then restarts from 1.
+        if ((this.u > this.maxStringLife) && !this.deadCountSet)
         {
             this.takeABreak = true;
+            this.deadCountSet = true;
             object spawnedByGetComponentSpawnerControl = this.spawnedBy.gameObject.GetComponent("SpawnerControl");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.GetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount"), 1));
             this.u = 1;

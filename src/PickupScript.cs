@@ -29,7 +29,7 @@ public class PickupScript : UnityEngine.MonoBehaviour
 				hit.transform.localPosition = new UnityEngine.Vector3(0, -100, 100);
 			}
 		}
-		if (UnityEngine.Input.GetButtonUp("Fire1"))
+		if (!UnityEngine.Input.GetButton("Fire1") && (hit.transform.parent == this.transform))
 		{
 			hit.transform.parent = null;
 		}

@@ -41,6 +41,14 @@ public class PlayerStringController : MonoBehaviour
     private int z;
     private int u;
     /// <summary>
+    /// Set once the string has died, so the spawner's count is lowered only once.
+    /// </summary>
+    private bool deadCountSet;
+    /// <summary>
+    /// Fire1 as the last physics step saw it; a release is seen even in a frame with no step.
+    /// </summary>
+    private bool fireHeld;
+    /// <summary>
     /// Unit axis the string rotates around while orbiting, redrawn every randomizeFlightTime steps.
     /// </summary>
     private Vector3 rndV;
@@ -111,6 +119,7 @@ public class PlayerStringController : MonoBehaviour
         // The trail material is set by property name on this object's TrailRenderer.
         Boo.Lang.Runtime.RuntimeServices.SetProperty(o, "material", this.stringMaterial);
         this.followThisObject = this.idleObject;
+        this.fireHeld = Input.GetButton("Fire1");
     }
 
     /// <summary>
@@ -199,13 +208,14 @@ public class PlayerStringController : MonoBehaviour
                     _procedure.startStringsFollowPlayer();
                 }
             }
-            if (Input.GetButtonUp("Fire1"))
+            if (this.fireHeld && !Input.GetButton("Fire1"))
             {
                 if (this.mCamera.camera.cullingMask != -2561)
                 {
                     _procedure.stopStringsFollowPlayer();
                 }
             }
+            this.fireHeld = Input.GetButton("Fire1");
         }
         // Movement runs after input, and the distances are measured again, so a target change
         // made in this step takes effect at once.
@@ -279,13 +289,14 @@ public class PlayerStringController : MonoBehaviour
     /// <summary>
     /// Counts steps of life. When u passes maxStringLife, the string is paused, the spawner's
     /// spawnedAmount is lowered by one and the explosion emitter, if set, starts emitting. With
-    /// maxStringLife 500, u starts at 0 and the block first runs on the 502nd call.
+    /// maxStringLife 500, u starts at 0 and the block runs once, on the 502nd call.
     /// </summary>
     public virtual void areWeDeadYet()
     {
-        if (this.u > this.maxStringLife)
+        if ((this.u > this.maxStringLife) && !this.deadCountSet)
         {
             this.takeABreak = true;
+            this.deadCountSet = true;
             object spawnedByGetComponentSpawnerControl = this.spawnedBy.gameObject.GetComponent("SpawnerControl");
             Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.GetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount"), 1));
             if (this.explosionEmitter != null)
@@ -368,8 +379,8 @@ public class PlayerStringController : MonoBehaviour
 
     /// <summary>
     /// Runs when fire is released. It frees the shared pull, then drops the string on connector 1
-    /// or 2 if both the player and the string are within 3.5 units of it, checking connector 1
-    /// first. The chosen connector also becomes the spawner's idleObject in SpawnerDefinitions;
+    /// or 2 if it is set and both the player and the string are within 3.5 units of it, checking
+    /// connector 1 first. The chosen connector also becomes the spawner's idleObject in SpawnerDefinitions;
     /// otherwise the string goes back to its own idleObject.
     /// </summary>
     public virtual void stopStringsFollowPlayer()
@@ -378,12 +389,12 @@ public class PlayerStringController : MonoBehaviour
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerIsPullingStrings", false);
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerPullingSource", null);
         object spawnedByGetComponentSpawnerDefinitions = this.spawnedBy.GetComponent("SpawnerDefinitions");
-        if ((this.distPlayerToConnector1 < 3.5f) && (this.distToPlayer < 3.5f))
+        if ((this.connectorObject1 != null) && (this.distPlayerToConnector1 < 3.5f) && (this.distToPlayer < 3.5f))
         {
             this.followThisObject = this.connectorObject1;
             Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerDefinitions, "idleObject", this.connectorObject1);
         }
-        else if ((this.distPlayerToConnector2 < 3.5f) && (this.distToPlayer < 3.5f))
+        else if ((this.connectorObject2 != null) && (this.distPlayerToConnector2 < 3.5f) && (this.distToPlayer < 3.5f))
         {
             this.followThisObject = this.connectorObject2;
             Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerDefinitions, "idleObject", this.connectorObject2);

@@ -4,7 +4,7 @@ using UnityEngine;
 public class ReverseGravity : MonoBehaviour
 {
     public float reverseGravityForce = 1f;
-    public void Update()
+    public void FixedUpdate()
     {
         rigidbody.AddForce(new Vector3(0, reverseGravityForce, 0));
     }

@@ -127,6 +127,7 @@ public class ScreenFlicker_Backup : MonoBehaviour
         else if (state == "done")
         {
             doneStartWait = false;
+            count2 = count3 = 0;
             worldCtrl.enableCameraFlicker = false;
             SetAlpha(GUITex, 0);
             state = "";

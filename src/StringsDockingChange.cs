@@ -22,6 +22,7 @@ public class StringsDockingChange : MonoBehaviour
     public float meshCrumbleSpeed = 1F;
     public bool meshCrumbleRecalculateNormals = false;
     private Vector3[] baseVertices;
+    private Dictionary<Mesh, Vector3[]> kidsBaseVertices = new Dictionary<Mesh, Vector3[]>();
     private Perlin noise;
     private System.Object worldCtrl;
     private bool connected = false;
@@ -146,10 +147,11 @@ public class StringsDockingChange : MonoBehaviour
             MeshFilter el = (MeshFilter) RuntimeServices.Coerce(enumerator.Current, typeof(MeshFilter));
             Mesh origMesh = (Mesh)(RuntimeServices.Coerce(Boo.Lang.Runtime.RuntimeServices.GetProperty(el.GetComponent(typeof(MeshFilter)), "mesh"), typeof(Mesh)));
             UnityRuntimeServices.Update(enumerator, el);
-            if (Boo.Lang.Runtime.RuntimeServices.op_Equality(baseVertices, null))
+            if (!kidsBaseVertices.ContainsKey(origMesh))
             {
-                baseVertices = origMesh.vertices;
+                kidsBaseVertices[origMesh] = origMesh.vertices;
             }
+            baseVertices = kidsBaseVertices[origMesh];
             Vector3[] vertices = new Vector3[RuntimeServices.NormalizeArrayIndex(baseVertices, baseVertices.Length)];
             float timeX = Time.time * meshCrumbleSpeed + 0.1365143F;
             float timeY = Time.time * meshCrumbleSpeed + 1.21688F;

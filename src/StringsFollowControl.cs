@@ -235,7 +235,7 @@ public class StringsFollowControl : MonoBehaviour
 
 
         }
-        else if (duringRandomFlight && Input.GetMouseButton(0) && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(worldCtrl, "playerIsPullingStrings")) && distToTarget > nearestDistance)
+        else if (duringRandomFlight && Input.GetMouseButton(0) && !demoMode && Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.GetProperty(worldCtrl, "playerIsPullingStrings")) && distToTarget > nearestDistance)
         {
             duringRandomFlight = false;
         }

@@ -325,23 +325,23 @@ public class TransitionRotate : MonoBehaviour
 	{
 		if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 1))){
 			tC = "00";
-		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 1))){
-			tC = "01";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 2))){
-			tC = "02";
+			tC = "01";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 3))){
-			tC = "03";
+			tC = "02";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 4))){
-			tC = "04";
+			tC = "03";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 5))){
-			tC = "05";
+			tC = "04";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 6))){
-			tC = "06";
+			tC = "05";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 7))){
-			tC = "07";
+			tC = "06";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 8))){
-			tC = "08";
+			tC = "07";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 9))){
+			tC = "08";
+		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 10))){
 			tC = "09";
 		} else if(RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 99))){
 			tC = "==";

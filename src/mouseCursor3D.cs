@@ -79,7 +79,7 @@ public class mouseCursor3D : MonoBehaviour
 	
 		if(simpleMode)
 			{
-			if (Input.GetMouseButtonDown (0) || Input.GetMouseButtonDown (1))
+			if (Input.GetMouseButton (0) || Input.GetMouseButton (1))
 				{
 				changeCursor(cursorRotating);
 				q = -1;
@@ -118,10 +118,17 @@ public class mouseCursor3D : MonoBehaviour
 					}
 				else
 					{
-					if(hit.transform.GetComponent<cursorInfoText>() != null) {hitText = hit.transform.GetComponent<cursorInfoText>().infoText;}
+					string newText = string.Empty;
+					if(hit.transform.GetComponent<cursorInfoText>() != null) {newText = hit.transform.GetComponent<cursorInfoText>().infoText;}
+					if(newText != hitText)	// another object's text: clear the old one and type the new one from its start
+						{
+						hitText = newText;
+						infoText.text = string.Empty;
+						q = -1;
+						}
 					if(hitText != string.Empty && worldCtrl.cameraIsAbove)	// if we cannot find the cursorInfo script then the do nothing because the text is empty
 						{
-						StartCoroutine(TypeText());		
+						if(q == -1) {StartCoroutine(TypeText());}		// one typing coroutine per text
 						changeCursor(cursorInfo);
 						worldCtrl.cursorState = "INF";
 						int t = 700;

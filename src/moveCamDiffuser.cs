@@ -17,7 +17,7 @@ public class moveCamDiffuser : MonoBehaviour {
 			pos = transform.position;
 			pos.y  = 1.018f;
 			transform.position = pos;
-			k = Random.Range(1,3);
+			k = Random.Range(1,4);
 			if (k == 1) moveSpeed = 0.03f;
 			if (k == 2) moveSpeed = 0.02f;
 			if (k == 3) moveSpeed = 0.006f;

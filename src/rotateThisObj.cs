@@ -13,13 +13,13 @@ public class rotateThisObj : MonoBehaviour {
 		if(rotateSpeed > maxRotateSpeed)
 			{
 			switcher = true;
-			dir = Random.Range(1,5);
+			dir = Random.Range(1,6);
 			}
 			
 		else if(rotateSpeed < maxRotateSpeed * -1)
 			{
 			switcher = false;
-			dir = Random.Range(1,5);		
+			dir = Random.Range(1,6);		
 			}
 		
 		if(switcher){rotateSpeed -= speedMultiplier;}

@@ -20,7 +20,8 @@ public class takeAScreenshot : MonoBehaviour {
 		    camera.targetTexture = null;
 		    Destroy(rt);
 		    byte[] bytes = screenShotTarget.EncodeToPNG();
-		    System.IO.File.WriteAllBytes(Application.dataPath + System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss") +".png", bytes);
+		    Destroy(screenShotTarget);
+		    System.IO.File.WriteAllBytes(Application.dataPath + "/" + System.DateTime.Now.ToString("dd-MM-yyyy_HH-mm-ss") +".png", bytes);
 		    }
 	    }
 	    

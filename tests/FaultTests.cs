@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The two faults a player sees (issue 6).
+// The faults a player sees in faceToCam and in mouseCursor3D's typed text.
 public class FaultTests : SceneTest
 {
 	[Fact]
@@ -30,7 +30,15 @@ public class FaultTests : SceneTest
 		cursor.infoTextObj = Make<TextMesh>("Info Text").gameObject;
 		cursor.infoTextBG = new GameObject("Info Background");
 		Engine.mousePosition = new Vector3(512, 384, 0);
+		// One letter every letterPause (0.2 s), however long the pointer rests on it.
 		Run(100);
+		Assert.Equal(info.infoText[..10], cursor.infoText.text);
+		Run(200);
 		Assert.Equal(info.infoText, cursor.infoText.text);
+		// An object without an info text under the pointer shows none.
+		info.transform.position = new Vector3(0, 50, 0);
+		Make<Collider>("Rock");
+		Run(1);
+		Assert.Equal("", cursor.infoText.text);
 	}
 }

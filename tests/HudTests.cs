@@ -260,7 +260,7 @@ public class HudTests : SceneTest
 		cursor.simpleMode = true;
 		Transform root = cursor.transform.parent = new GameObject("Cursor Root").transform;
 		cursor.lookAtTarget = cursor.transform;
-		cursor.cursorNormal = new Texture(); cursor.curTransitionAnim02 = new Texture();
+		cursor.cursorNormal = new Texture(); cursor.cursorRotating = new Texture(); cursor.curTransitionAnim02 = new Texture();
 		Make<Collider>("StringTargetDragger");
 		Engine.mousePosition = new Vector3(512, 384, 0);
 		Run(100);
@@ -269,5 +269,7 @@ public class HudTests : SceneTest
 		Run(1);
 		Assert.Same(cursor.curTransitionAnim02, cursor.renderer.material.mainTexture);
 		Assert.Equal(new Vector3(0, 0, -9.6f), root.position);
+		Run(100);
+		Assert.Same(cursor.cursorRotating, cursor.renderer.material.mainTexture);
 	}
 }

@@ -108,10 +108,13 @@ public class MenuTests : SceneTest
 		c.nextLevelID = 4;
 		c.typeSound = new AudioClip { length = 0.01f };
 		c.completeSound = new AudioClip { length = 0.01f };
+		// One character every letterPause (0.2 s).
 		Run(3);
+		Assert.Equal(">", c.guiText.text);
+		Run(18);
 		Assert.Equal("> E", c.guiText.text);
 		Assert.Same(c.typeSound, c.audio.lastPlayed);
-		for (int i = 0; i < 1000 && c.guiText.text.Length < c.textSim01.Length; i++) Run(1);
+		for (int i = 0; i < 20000 && c.guiText.text.Length < c.textSim01.Length; i++) Run(1);
 		Assert.StartsWith("> EXC COM doppelscope", c.guiText.text);
 		Assert.Equal(c.textSim01, c.guiText.text);
 		Run(1);
@@ -226,17 +229,20 @@ public class MenuTests : SceneTest
 		c.useTextID = 2;
 		c.textSim02 = "abc";
 		c.nextLevelID = 4;
-		Run(3);
+		Run(21);
 		Assert.Equal("abc", c.guiText.text);
-		Run(7);
 		Assert.Equal(0f, c.transform.position.y);
 		Run(1);
 		Assert.Equal(0.035f, c.transform.position.y, 4);
-		Run(240);
+		Run(10);
+		Assert.Equal(0.035f, c.transform.position.y, 4);
+		Run(1);
+		Assert.Equal(0.07f, c.transform.position.y, 4);
+		Run(238);
 		Assert.Equal(0, Application.loadedLevel);
 		Run(5);
 		Assert.Equal(4, Application.loadedLevel);
-		Assert.Equal(0.035f * 23, c.transform.position.y, 3);
+		Assert.Equal(0.035f * 24, c.transform.position.y, 3);
 	}
 
 	[Fact]

@@ -152,13 +152,12 @@ public class ObjectTests : SceneTest
 		rs.ambientLight = Color.blue;
 		rs.haloStrength = 0.5f;
 		rs.flareStrength = 0.7f;
+		RenderSettingsSeen own = rs.gameObject.AddComponent<RenderSettingsSeen>();
+		RenderSettingsSeen other = Make<RenderSettingsSeen>("Other Camera", typeof(Camera));
 		Run(1);
-		Assert.True(RenderSettings.fog);
-		Assert.Equal(Color.red, RenderSettings.fogColor);
-		Assert.Equal(0.05f, RenderSettings.fogDensity);
-		Assert.Equal(Color.blue, RenderSettings.ambientLight);
-		Assert.Equal(0.5f, RenderSettings.haloStrength);
-		Assert.Equal(0.7f, RenderSettings.flareStrength);
+		Assert.Equal(new object[] { true, Color.red, 0.05f, Color.blue, 0.5f, 0.7f }, own.seen);
+		// The next camera renders with the scene's settings again.
+		Assert.Equal(new object[] { false, new Color(0.2f, 0.2f, 0.2f), 0f, new Color(0.2f, 0.2f, 0.2f), 0f, 0f }, other.seen);
 	}
 
 	[Fact]
@@ -237,8 +236,8 @@ public class ObjectTests : SceneTest
 		Run(2);
 		Assert.Equal(hand.transform, crate.parent);
 		Assert.Equal(new Vector3(1, -98, 103), crate.position);
-		Engine.SetMouseButton(0, false);
-		Run(1);
+		// Released in a frame with no physics step: the next step drops it.
+		ReleaseInAFrameWithNoPhysicsStep(0);
 		Assert.Null(crate.parent);
 	}
 
@@ -298,11 +297,10 @@ public class ObjectTests : SceneTest
 		takeAScreenshot shot = Make<takeAScreenshot>("Camera", typeof(Camera));
 		shot.resWidth = 4;
 		shot.resHeight = 2;
-		string dir = Path.GetDirectoryName(Application.dataPath), pattern = Path.GetFileName(Application.dataPath) + "*.png";
-		foreach (string old in Directory.GetFiles(dir, pattern)) File.Delete(old);
+		foreach (string old in Directory.GetFiles(Application.dataPath, "*.png")) File.Delete(old);
 		Engine.SetKey("k", true);
 		Run(1);
-		string file = Assert.Single(Directory.GetFiles(dir, pattern));
+		string file = Assert.Single(Directory.GetFiles(Application.dataPath, "*.png"));
 		byte[] png = File.ReadAllBytes(file);
 		File.Delete(file);
 		Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png[..8]);
@@ -341,7 +339,7 @@ public class ObjectTests : SceneTest
 		Run(2);
 		Assert.Equal(1.018f, diffuser.position.y, 4);
 		Run(1);
-		Assert.Contains(Math.Round(1.018f - diffuser.position.y, 4), new[] { 0.02, 0.03 });
+		Assert.Contains(Math.Round(1.018f - diffuser.position.y, 4), new[] { 0.006, 0.02, 0.03 });
 	}
 
 	[Fact]
@@ -399,6 +397,11 @@ public class ObjectTests : SceneTest
 		Run(10);
 		Assert.Equal(10 * (0.4f - 9.81f * 0.02f), rg.rigidbody.velocity.y, 3);
 		Assert.True(rg.transform.position.y > 0);
+		// A frame with no physics step adds no push.
+		float v = rg.rigidbody.velocity.y;
+		Engine.physicsSteps = 0;
+		Run(1);
+		Assert.Equal(v, rg.rigidbody.velocity.y);
 	}
 
 	[Fact]
@@ -412,5 +415,16 @@ public class ObjectTests : SceneTest
 		Run(2);
 		Console.SetOut(console);
 		Assert.Equal("FFFFFFFFFFFFFFFFF Rock", output.ToString().Trim());
+	}
+}
+
+// Records the render settings that its camera renders with.
+public class RenderSettingsSeen : MonoBehaviour
+{
+	public object[] seen;
+
+	public void OnPreRender()
+	{
+		seen = new object[] { RenderSettings.fog, RenderSettings.fogColor, RenderSettings.fogDensity, RenderSettings.ambientLight, RenderSettings.haloStrength, RenderSettings.flareStrength };
 	}
 }

@@ -130,6 +130,9 @@ public class StringTests : SceneTest
 		Run(150);
 		Assert.True(v.playerIsPullingStrings);
 		Assert.InRange(Vector3.Distance(s.transform.position, v.transform.position), 0.5f, 1.6f);
+		// Released in a frame with no physics step: the next step frees the pull.
+		ReleaseInAFrameWithNoPhysicsStep(0);
+		Assert.False(v.playerIsPullingStrings);
 	}
 
 	[Fact]
@@ -263,8 +266,8 @@ public class StringTests : SceneTest
 		(s.connectorObject2 = new GameObject("Connector 2")).transform.position = new Vector3(2, 0, -3);
 		Engine.SetMouseButton(0, true);
 		Run(1);
-		Engine.SetMouseButton(0, false);
-		Run(1);
+		// Released in a frame with no physics step: the next step drops it.
+		ReleaseInAFrameWithNoPhysicsStep(0);
 		Assert.Same(s.connectorObject2, s.spawnedBy.GetComponent<SpawnerDefinitions>().idleObject);
 		Assert.Same(s.connectorObject2, s.followThisObject);
 	}
@@ -301,6 +304,50 @@ public class StringTests : SceneTest
 	}
 
 	[Fact]
+	public void PlayerStringController_ReleasedNearThePlayerWithoutConnectorsGoesBackToIdle()
+	{
+		PlayerStringController s = PlayerString(new Vector3(4, 0, 0));
+		Engine.SetMouseButton(0, true);
+		Run(150);
+		Engine.SetMouseButton(0, false);
+		Run(2);
+		Assert.Same(s.idleObject, s.followThisObject);
+	}
+
+	[Fact]
+	public void StringControllers_DieAfterMaxStringLifeAndUncountThemselvesOnce()
+	{
+		PlayerStringController s = PlayerString(Vector3.zero);
+		s.maxStringLife = 5;
+		OrbitStringController o = Make<OrbitStringController>("Orbit Light", typeof(TrailRenderer));
+		o.spawnedBy = o.sourceObject = o.idleObject = o.connectorObject1 = o.connectorObject2 = s.spawnedBy;
+		o.maxLength = 15;
+		o.maxStringLife = 5;
+		SpawnerControl sp = s.spawnedBy.GetComponent<SpawnerControl>();
+		sp.spawnedAmount = 3;
+		Run(30);
+		Assert.Equal(1, sp.spawnedAmount);
+	}
+
+	[Fact]
+	public void StringsFollowControl_InDemoModeKeepsOrbitingItsIdleObjectWhileTheMouseIsHeld()
+	{
+		SpawnerControl sp = Make<SpawnerControl>("Spawner");
+		sp.enabled = false;
+		StringsFollowControl s = Make<StringsFollowControl>("Light", typeof(TrailRenderer));
+		(s.StringOrbitTargetObj = new GameObject("Orbit")).transform.parent = s.transform.parent = new GameObject("String").transform;
+		s.demoMode = true;
+		s.spawnedBy = s.sourceObject = sp.gameObject;
+		s.draggerObject = new GameObject("Dragger");
+		(s.idleObject = Make<stringsTargetDefinitions>("Idle").gameObject).transform.position = new Vector3(3, 0, 0);
+		s.maxLength = 15;
+		s.maxStringLife = 2500;
+		Engine.SetMouseButton(0, true);
+		Run(200);
+		Assert.InRange(Vector3.Distance(s.transform.position, s.idleObject.transform.position), 0.5f, 1.6f);
+	}
+
+	[Fact]
 	public void OrbitStringController_DoesNotPullBeyond6Units()
 	{
 		MainCamera();
@@ -331,7 +378,7 @@ public class StringTests : SceneTest
 		k1.transform.parent = c.transform;
 		k2.transform.parent = c.transform;
 		k1.mesh = new Mesh { vertices = new[] { new Vector3(0.3f, 0.6f, 0.9f) } };
-		k2.mesh = new Mesh();
+		k2.mesh = new Mesh { vertices = new[] { new Vector3(2, 7, 2) } };
 		w.docking5ConnectedTo = new GameObject("Docking 4");
 		Run(2);
 		Assert.Equal("Transparent/Diffuse", k1.renderer.material.shader.name);
@@ -342,6 +389,7 @@ public class StringTests : SceneTest
 		Assert.Equal("Diffuse", k1.renderer.material.shader.name);
 		Assert.Equal("Diffuse", k2.renderer.material.shader.name);
 		Assert.NotEqual(0.3f, k1.mesh.vertices[0].x);
+		Assert.Equal(7, k2.mesh.vertices[0].y);
 	}
 
 	[Fact]

@@ -215,8 +215,10 @@ public class TransitionTests : SceneTest
 		Assert.Equal(t.audio.clip, t.audio.lastPlayed);
 		Assert.Equal("==", t.TextDisplay4.text);
 		Vector3 r = t.transform.TransformDirection(Vector3.right);
+		w.worldBalance = 1.5f;
 		Run(1);
 		Assert.InRange(Vector3.Dot(r, t.transform.TransformDirection(Vector3.right)), 0.9f, 0.99f);
+		Assert.Equal("01", t.TextDisplay4.text);
 	}
 
 	[Fact]
@@ -439,9 +441,9 @@ public class TransitionTests : SceneTest
 		w.worldBalance = 0.5f;
 		Run(1);
 		Assert.Equal("00", x.text);
-		w.worldBalance = 4.2f;
+		w.worldBalance = 1.5f;
 		Run(1);
-		Assert.Equal("05", x.text);
+		Assert.Equal("01", x.text);
 		w.worldBalance = 42.6f;
 		Run(1);
 		Assert.Equal("43", x.text);
