@@ -4,8 +4,8 @@ using Xunit;
 // The strings, their draggers and the dockings they change (jobs 18-23).
 public class StringTests : SceneTest
 {
-	[Fact]
-	public void StringsFollowControl_FliesToTheDraggersDockingAndCountsItselfNear()
+	// A string of a held spawner, idle at docking 1 (5, 0, 0), which its held dragger is docked to.
+	StringsFollowControl DockedString()
 	{
 		WorldControl w = Make<WorldControl>("World Control");
 		w.enabled = false;
@@ -23,9 +23,17 @@ public class StringTests : SceneTest
 		s.draggerObject = d.gameObject;
 		s.idleObject = dock;
 		s.maxLength = 15;
+		return s;
+	}
+
+	[Fact]
+	public void StringsFollowControl_FliesToTheDraggersDockingAndCountsItselfNear()
+	{
+		StringsFollowControl s = DockedString();
+		SpawnerControl sp = s.spawnedBy.GetComponent<SpawnerControl>();
 		s.maxStringLife = 2500;
 		Run(300);
-		Assert.InRange(Vector3.Distance(s.transform.position, dock.transform.position), 0.5f, 1.6f);
+		Assert.InRange(Vector3.Distance(s.transform.position, s.idleObject.transform.position), 0.5f, 1.6f);
 		Assert.Equal(1, sp.stringsNearCount);
 	}
 
@@ -63,15 +71,21 @@ public class StringTests : SceneTest
 		Assert.Same(d.soundConnect, d.audio.lastPlayed);
 	}
 
-	// The player's pull target at player, its glow, a spawner and one string of it, as the spawner
-	// makes it.
-	PlayerStringController PlayerString(Vector3 player)
+	// The main camera, the player's pull target at player, its glow and a held spawner.
+	SpawnerDefinitions PlayerAndSpawner(Vector3 player)
 	{
 		MainCamera();
 		Make<SharedGameVars>("01_Player Strings Target").transform.position = player;
 		Make<Light>("StringPull Glow");
 		SpawnerDefinitions def = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
 		def.GetComponent<SpawnerControl>().enabled = false;
+		return def;
+	}
+
+	// That scene with one string of the spawner, as the spawner makes it.
+	PlayerStringController PlayerString(Vector3 player)
+	{
+		SpawnerDefinitions def = PlayerAndSpawner(player);
 		PlayerStringController s = Make<PlayerStringController>("Light", typeof(TrailRenderer));
 		(s.StringOrbitTargetObj = new GameObject("Orbit")).transform.parent = s.transform.parent = new GameObject("String").transform;
 		s.spawnedBy = s.sourceObject = def.gameObject;
@@ -111,19 +125,22 @@ public class StringTests : SceneTest
 		Assert.InRange(Vector3.Distance(s.transform.position, s.idleObject.transform.position), 0.9f, 1.5f);
 	}
 
-	[Fact]
-	public void OrbitStringController_Fire1PullsTheStringToThePlayer()
+	// The same scene with one orbit string of the spawner, idle at the spawner and connected to it.
+	OrbitStringController OrbitString(Vector3 player)
 	{
-		MainCamera();
-		SharedGameVars v = Make<SharedGameVars>("01_Player Strings Target");
-		v.transform.position = new Vector3(4, 0, 0);
-		Make<Light>("StringPull Glow");
-		SpawnerDefinitions def = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
-		def.GetComponent<SpawnerControl>().enabled = false;
+		SpawnerDefinitions def = PlayerAndSpawner(player);
 		OrbitStringController s = Make<OrbitStringController>("Light", typeof(TrailRenderer));
 		s.spawnedBy = s.sourceObject = s.idleObject = s.connectorObject1 = s.connectorObject2 = def.gameObject;
 		s.maxLength = 15;
 		s.maxStringLife = 2500;
+		return s;
+	}
+
+	[Fact]
+	public void OrbitStringController_Fire1PullsTheStringToThePlayer()
+	{
+		OrbitStringController s = OrbitString(new Vector3(4, 0, 0));
+		SharedGameVars v = GameObject.Find("01_Player Strings Target").GetComponent<SharedGameVars>();
 		s.minOrbitRange = 1;
 		s.maxOrbitRange = 1.5f;
 		Engine.SetMouseButton(0, true);
@@ -176,23 +193,11 @@ public class StringTests : SceneTest
 	[Fact]
 	public void StringsFollowControl_UncountsWhenUndockedAndDiesAfterMaxStringLife()
 	{
-		WorldControl w = Make<WorldControl>("World Control");
-		w.enabled = false;
-		GameObject dock = w.possibleDocking1 = Make<stringsTargetDefinitions>("Docking").gameObject;
-		dock.transform.position = new Vector3(5, 0, 0);
-		SpawnerControl sp = Make<SpawnerControl>("Spawner");
-		sp.enabled = false;
+		StringsFollowControl s = DockedString();
+		WorldControl w = GameObject.Find("World Control").GetComponent<WorldControl>();
+		SpawnerControl sp = s.spawnedBy.GetComponent<SpawnerControl>();
+		StringTargetDragger d = s.draggerObject.GetComponent<StringTargetDragger>();
 		sp.spawnedAmount = 3;
-		sp.transform.parent = new GameObject("Station").transform;
-		StringTargetDragger d = Make<StringTargetDragger>("Dragger");
-		d.enabled = false;
-		d.isDockedTo = dock;
-		StringsFollowControl s = Make<StringsFollowControl>("Light", typeof(TrailRenderer));
-		(s.StringOrbitTargetObj = new GameObject("Orbit")).transform.parent = s.transform.parent = new GameObject("String").transform;
-		s.spawnedBy = s.sourceObject = sp.gameObject;
-		s.draggerObject = d.gameObject;
-		s.idleObject = dock;
-		s.maxLength = 15;
 		s.maxStringLife = 650;
 		Run(300);
 		d.isDockedTo = null;
@@ -350,16 +355,8 @@ public class StringTests : SceneTest
 	[Fact]
 	public void OrbitStringController_DoesNotPullBeyond6Units()
 	{
-		MainCamera();
-		SharedGameVars v = Make<SharedGameVars>("01_Player Strings Target");
-		v.transform.position = new Vector3(7, 0, 0);
-		Make<Light>("StringPull Glow");
-		SpawnerDefinitions def = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
-		def.GetComponent<SpawnerControl>().enabled = false;
-		OrbitStringController s = Make<OrbitStringController>("Light", typeof(TrailRenderer));
-		s.spawnedBy = s.sourceObject = s.idleObject = s.connectorObject1 = s.connectorObject2 = def.gameObject;
-		s.maxLength = 15;
-		s.maxStringLife = 2500;
+		OrbitStringController s = OrbitString(new Vector3(7, 0, 0));
+		SharedGameVars v = GameObject.Find("01_Player Strings Target").GetComponent<SharedGameVars>();
 		Engine.SetMouseButton(0, true);
 		Run(150);
 		Assert.False(v.playerIsPullingStrings);

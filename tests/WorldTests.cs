@@ -106,8 +106,8 @@ public class WorldTests : SceneTest
 		Assert.Equal(64f / 27, s.transform.localScale.x, 4);
 	}
 
-	[Fact]
-	public void WorldChange_world_01_Docking1OnDocking2GrowsTheTreesAndAddsBalance()
+	// World Control, active and held, with WorldChange_world_01, docking 2 and the two cameras.
+	WorldChange_world_01 World01()
 	{
 		WorldControl w = Make<WorldControl>("World Control", typeof(AudioSource));
 		w.enabled = false;
@@ -116,6 +116,14 @@ public class WorldTests : SceneTest
 		w.possibleDocking2 = new GameObject("Docking 2");
 		w.camera2 = new GameObject("Camera 2");
 		w.camera3 = new GameObject("Camera 3");
+		return c;
+	}
+
+	[Fact]
+	public void WorldChange_world_01_Docking1OnDocking2GrowsTheTreesAndAddsBalance()
+	{
+		WorldChange_world_01 c = World01();
+		WorldControl w = c.GetComponent<WorldControl>();
 		c.increaseSound = new AudioClip();
 		c.trees = Make<treesGrow>("Trees", typeof(Animation)).gameObject;
 		c.trees.animation.AddClip(new AnimationClip { length = 1 }, "grow");
@@ -129,13 +137,8 @@ public class WorldTests : SceneTest
 	[Fact]
 	public void WorldChange_world_01_CapsAt100PointsAndTakesThemBackOnDisconnect()
 	{
-		WorldControl w = Make<WorldControl>("World Control", typeof(AudioSource));
-		w.enabled = false;
-		w.worldActive = true;
-		WorldChange_world_01 c = w.gameObject.AddComponent<WorldChange_world_01>();
-		w.possibleDocking2 = new GameObject("Docking 2");
-		w.camera2 = new GameObject("Camera 2");
-		w.camera3 = new GameObject("Camera 3");
+		WorldChange_world_01 c = World01();
+		WorldControl w = c.GetComponent<WorldControl>();
 		c.decreaseSound = new AudioClip();
 		c.trees = Make<treesGrow>("Trees", typeof(Animation)).gameObject;
 		c.trees.animation.AddClip(new AnimationClip { length = 1 }, "grow");
@@ -157,13 +160,9 @@ public class WorldTests : SceneTest
 	[Fact]
 	public void WorldChange_world_01_RunsTheCamera2ThenCamera3SequenceWhileBalanceIsAbove1()
 	{
-		WorldControl w = Make<WorldControl>("World Control", typeof(AudioSource));
-		w.enabled = false;
-		w.worldActive = w.cameraCtrlEnabled = true;
-		WorldChange_world_01 c = w.gameObject.AddComponent<WorldChange_world_01>();
-		w.possibleDocking2 = new GameObject("Docking 2");
-		w.camera2 = new GameObject("Camera 2");
-		w.camera3 = new GameObject("Camera 3");
+		WorldChange_world_01 c = World01();
+		WorldControl w = c.GetComponent<WorldControl>();
+		w.cameraCtrlEnabled = true;
 		w.camera2.active = false;
 		c.trees = new GameObject("Trees");
 		w.docking1ConnectedTo = w.possibleDocking2;
@@ -263,8 +262,8 @@ public class WorldTests : SceneTest
 		Assert.True(c.smog.particleEmitter.emit);
 	}
 
-	[Fact]
-	public void SpawnerControl_SpawnsAStringHandingItTheDefinitions()
+	// A spawner with its definitions, a held dragger and a held string prefab; World Control held.
+	SpawnerControl Spawner()
 	{
 		Make<WorldControl>("World Control").enabled = false;
 		SpawnerDefinitions d = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
@@ -275,27 +274,27 @@ public class WorldTests : SceneTest
 		s.stringProjectile = Make<StringsFollowControl>("String").gameObject;
 		s.stringProjectile.GetComponent<StringsFollowControl>().enabled = false;
 		Engine.Prefab(s.stringProjectile);
+		return s;
+	}
+
+	[Fact]
+	public void SpawnerControl_SpawnsAStringHandingItTheDefinitions()
+	{
+		SpawnerControl s = Spawner();
+		SpawnerDefinitions d = s.GetComponent<SpawnerDefinitions>();
 		d.maxStringLife = 77;
 		s.spawnerEnabled = true;
 		Run(1);
 		StringsFollowControl f = (StringsFollowControl)Assert.Single(s.GetComponentsInChildren(typeof(StringsFollowControl)));
 		Assert.Equal(77, f.maxStringLife);
 		Assert.Same(s.gameObject, f.spawnedBy);
-		Assert.Same(g.gameObject, f.draggerObject);
+		Assert.Same(d.draggerObject, f.draggerObject);
 	}
 
 	[Fact]
 	public void SpawnerControl_SpawnsEveryPauseTimeStepsUpToMaxAmount()
 	{
-		Make<WorldControl>("World Control").enabled = false;
-		SpawnerDefinitions d = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
-		SpawnerControl s = d.GetComponent<SpawnerControl>();
-		StringTargetDragger g = Make<StringTargetDragger>("Dragger");
-		g.enabled = false;
-		d.draggerObject = g.gameObject;
-		s.stringProjectile = Make<StringsFollowControl>("String").gameObject;
-		s.stringProjectile.GetComponent<StringsFollowControl>().enabled = false;
-		Engine.Prefab(s.stringProjectile);
+		SpawnerControl s = Spawner();
 		s.spawnerEnabled = true;
 		s.maxAmount = 3;
 		Run(5);
@@ -309,15 +308,9 @@ public class WorldTests : SceneTest
 	[Fact]
 	public void SpawnerControl_ReportsNearStringsConnectsAboveTheMinimumAndSendsTheDraggerBack()
 	{
-		Make<WorldControl>("World Control").enabled = false;
-		SpawnerDefinitions d = Make<SpawnerDefinitions>("Spawner", typeof(SpawnerControl));
-		SpawnerControl s = d.GetComponent<SpawnerControl>();
-		StringTargetDragger g = Make<StringTargetDragger>("Dragger");
-		g.enabled = false;
-		d.draggerObject = g.gameObject;
-		s.stringProjectile = Make<StringsFollowControl>("String").gameObject;
-		s.stringProjectile.GetComponent<StringsFollowControl>().enabled = false;
-		Engine.Prefab(s.stringProjectile);
+		SpawnerControl s = Spawner();
+		SpawnerDefinitions d = s.GetComponent<SpawnerDefinitions>();
+		StringTargetDragger g = d.draggerObject.GetComponent<StringTargetDragger>();
 		WorldControl w = GameObject.Find("World Control").GetComponent<WorldControl>();
 		s.transform.parent = new GameObject("Station").transform;
 		d.id = 2;
