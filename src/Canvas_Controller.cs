@@ -122,9 +122,9 @@ public class guiHudStatesUpdater : MonoBehaviour
                         RuntimeServices.InvokeBinaryOperator("op_Addition",
                             RuntimeServices.InvokeBinaryOperator("op_Addition",
                                 RuntimeServices.InvokeBinaryOperator("op_Addition", "VIC: ",
-                                    string.Format("{0:f2}", mainCamera.position.x).ToString()), "  "),
-                            string.Format("{0:f2}", mainCamera.position.y).ToString()), "  "),
-                    string.Format("{0:f2}", mainCamera.position.z).ToString()), typeof(string)));
+                                    string.Format("{0:f2}", mainCamera.position.x)), "  "),
+                            string.Format("{0:f2}", mainCamera.position.y)), "  "),
+                    string.Format("{0:f2}", mainCamera.position.z)), typeof(string)));
         
         
         sic.text = (string)(
@@ -134,8 +134,8 @@ public class guiHudStatesUpdater : MonoBehaviour
                     RuntimeServices.InvokeBinaryOperator("op_Addition",
                         RuntimeServices.InvokeBinaryOperator("op_Addition",
                             RuntimeServices.InvokeBinaryOperator("op_Addition", "SIC: ",
-                                Mathf.Ceil(Mathf.Abs(Cursor.position.x) * 3).ToString()), "  "),
-                        Mathf.Ceil(Mathf.Abs(Cursor.position.y) * 3).ToString()), "  "),
+                                Mathf.Ceil(Mathf.Abs(Cursor.position.x) * 3)), "  "),
+                        Mathf.Ceil(Mathf.Abs(Cursor.position.y) * 3)), "  "),
                 Mathf.Ceil(Mathf.Abs(Cursor.position.z) * 3).ToString()), typeof(string)));
         
         
@@ -276,34 +276,31 @@ public class messageDisplayer : MonoBehaviour
 
     public void DisplayMessage(object message)
     {
-        messageDisplayer messageDisplayer = this;
         messages.Add(message);
-        messageDisplayer.UpdateDisplay();
+        UpdateDisplay();
         Invoke("DeleteOldestMessage", 3);
     }
 
     public void DeleteOldestMessage()
     {
-        messageDisplayer messageDisplayer = this;
-
         if (messages.length > 0)
         {
             messages.Shift();
-            messageDisplayer.UpdateDisplay();
+            UpdateDisplay();
         }
     }
 
     public void UpdateDisplay()
     {
         var text_display = string.Empty;
-        var num          = 0;
+        var i            = 0;
 
-        while (num < messages.length)
+        while (i < messages.length)
         {
             text_display = (string)(RuntimeServices.Coerce(
                 RuntimeServices.InvokeBinaryOperator("op_Addition", text_display,
-                    RuntimeServices.InvokeBinaryOperator("op_Addition", messages[num], "\n")), typeof(string)));
-            ++num;
+                    RuntimeServices.InvokeBinaryOperator("op_Addition", messages[i], "\n")), typeof(string)));
+            ++i;
         }
 
         GetComponent<GUIText>().text = text_display;
@@ -374,11 +371,10 @@ public class mouseCursor : MonoBehaviour
     {
         worldController = GameObject.Find("World Control");
         worldCtrl       = UnityRuntimeServices.Invoke(worldController, "GetComponent", new object[] {"WorldControl"}, typeof(MonoBehaviour));
-        var num = (0f + Screen.width) / Screen.height;
-        var x   = transform.localScale.x * (nativeRatio / num);
-        var x2  = transform.localScale;
-        x2.x = x;
-        transform.localScale = x2;
+        var screenRatio = (0f + Screen.width) / Screen.height;
+        var scale = transform.localScale;
+        scale.x = transform.localScale.x * (nativeRatio / screenRatio);
+        transform.localScale = scale;
         Screen.showCursor = false;
         fadeValue = normalAlpha;
         lastPosition = Input.mousePosition;
@@ -386,13 +382,12 @@ public class mouseCursor : MonoBehaviour
 
     public void Update()
     {
-        mouseCursor mouseCursor     = this;
-        var         mousePosition   = Input.mousePosition;
+        var mousePosition = Input.mousePosition;
 
         if (mousePosition != lastPosition)
         {
             lastPosition = mousePosition;
-            mouseCursor.MoveMouse(mousePosition.x / Screen.width, (mousePosition.y / Screen.height));
+            MoveMouse(mousePosition.x / Screen.width, (mousePosition.y / Screen.height));
         }
 
         RaycastHit hit = default(RaycastHit);
@@ -407,9 +402,8 @@ public class mouseCursor : MonoBehaviour
         if (cursorIsFading)
         {
 
-            var num2 = this.fadeValue;
             var c = this.guiTexture.color;
-            c.a = num2;
+            c.a = this.fadeValue;
             this.guiTexture.color = c;
             this.fadeValue -= Time.deltaTime * this.fadeRate;
             if (this.fadeValue < this.fadeTo)
@@ -480,20 +474,18 @@ public class mouseCursor : MonoBehaviour
 
     public void MoveMouse(float mousePosX, float mousePosY)
     {
-        var num = fadeValue = normalAlpha;
-        var c   = guiTexture.color;
+        fadeValue = normalAlpha;
+        var c = guiTexture.color;
 
-        c.a = num;
+        c.a = fadeValue;
         guiTexture.color = c;
         cursorIsFading = true;
-        var x = mousePosX;
-        var vector = transform.position;
-        vector.x = x;
-        transform.position = vector;
-        var y = mousePosY;
-        var vector2 = transform.position;
-        vector2.y = y;
-        transform.position = vector2;
+        var position = transform.position;
+        position.x = mousePosX;
+        transform.position = position;
+        position = transform.position;
+        position.y = mousePosY;
+        transform.position = position;
     }
 
     public void Main()

@@ -35,37 +35,32 @@ public class DragThis222 : UnityEngine.MonoBehaviour
 
 	public void OnMouseDrag()
 	{
-		UnityEngine.Vector3 temp_pos_0;
-		temp_pos_0 = default(UnityEngine.Vector3);
 		UnityEngine.Camera camera = this.FindCamera();
-		temp_pos_0 = camera.ScreenToWorldPoint(new UnityEngine.Vector3(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, camera.nearClipPlane));
+		UnityEngine.Vector3 worldPosition = camera.ScreenToWorldPoint(new UnityEngine.Vector3(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y, camera.nearClipPlane));
 		// Subtracting the camera position turns the near-plane point into the ray direction from
 		// the camera through the cursor.
-		temp_pos_0 -= camera.transform.position;
+		worldPosition -= camera.transform.position;
 		this.currentProjectedOnPlaneNormal = UnityEngine.Vector3.Dot(this.planeNormal, this.transform.position);
 		this.cameraProjectedOnPlaneNormal = UnityEngine.Vector3.Dot(this.planeNormal, camera.transform.position);
 		this.wantedDistanceFromCamera = (this.cameraProjectedOnPlaneNormal - this.currentProjectedOnPlaneNormal);
-		this.pOnPlaneNormal = UnityEngine.Vector3.Dot(this.planeNormal, temp_pos_0);
-		UnityEngine.MonoBehaviour.print("p1 = " + temp_pos_0);
+		this.pOnPlaneNormal = UnityEngine.Vector3.Dot(this.planeNormal, worldPosition);
+		UnityEngine.MonoBehaviour.print("p1 = " + worldPosition);
 		// The direction is scaled so that its part along the normal equals the camera's distance
 		// to the object's plane, which puts the point on that plane. With the camera at y 10, the
 		// object at y 0 and the direction's y at -0.5, the factor is 10 / 0.5 = 20, giving y -10
 		// before the camera position is added back.
-		temp_pos_0 *= (this.wantedDistanceFromCamera / (this.pOnPlaneNormal * -1));
-		UnityEngine.MonoBehaviour.print("p2 = " + temp_pos_0);
-		temp_pos_0 += camera.transform.position;
+		worldPosition *= (this.wantedDistanceFromCamera / (this.pOnPlaneNormal * -1));
+		UnityEngine.MonoBehaviour.print("p2 = " + worldPosition);
+		worldPosition += camera.transform.position;
 		
-		UnityEngine.MonoBehaviour.print("p3 = " + temp_pos_0);
-		UnityEngine.MonoBehaviour.print("p4 = " + temp_pos_0);
-		this.transform.position = temp_pos_0;
+		UnityEngine.MonoBehaviour.print("p3 = " + worldPosition);
+		UnityEngine.MonoBehaviour.print("p4 = " + worldPosition);
+		this.transform.position = worldPosition;
 		// The height from mouse down is written back, so the object keeps it even when planeNormal
 		// is not vertical.
-		float temp_pos_1 = this.rememberedYPos;
-		UnityEngine.Vector3 temp_pos_4 = this.transform.position;
-		float temp_pos_3;
-		temp_pos_4.y = temp_pos_3 = temp_pos_1;
-		UnityEngine.Vector3 temp_pos_5;
-		this.transform.position = temp_pos_5 = temp_pos_4;
+		UnityEngine.Vector3 position = this.transform.position;
+		position.y = this.rememberedYPos;
+		this.transform.position = position;
 	}
 
 	public UnityEngine.Camera FindCamera()

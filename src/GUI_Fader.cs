@@ -32,29 +32,23 @@ public class GUI_Fader : UnityEngine.MonoBehaviour
 		this.fader = (UnityEngine.GUITexture)this.GetComponent("GUITexture");
 		if (this.fadeIn)
 		{
-			float a = 1;
-			UnityEngine.Color temp_color_0 = this.fader.color;
-			temp_color_0.a = a;
-			UnityEngine.Color temp_pos_1;
-			this.fader.color = temp_pos_1 = temp_color_0;
+			UnityEngine.Color faderColor = this.fader.color;
+			faderColor.a = 1;
+			this.fader.color = faderColor;
 		}
 		if (this.fadeOut)
 		{
-			float a = 0;
-			UnityEngine.Color temp_color_2 = this.fader.color;
-			temp_color_2.a = a;
-			UnityEngine.Color temp_pos_3;
-			this.fader.color = temp_pos_3 = temp_color_2;
+			UnityEngine.Color faderColor = this.fader.color;
+			faderColor.a = 0;
+			this.fader.color = faderColor;
 		}
 		// A fadeSpeed below 0.004 starts the texture at alpha 0.6 instead, overriding the values
 		// set above.
 		if (this.fadeSpeed < 0.0040F)
 		{
-			float a = 0.6F;
-			UnityEngine.Color temp_color_4 = this.fader.color;
-			temp_color_4.a = a;
-			UnityEngine.Color temp_pos_5;
-			this.fader.color = temp_pos_5 = temp_color_4;
+			UnityEngine.Color faderColor = this.fader.color;
+			faderColor.a = 0.6F;
+			this.fader.color = faderColor;
 		}
 	}
 
@@ -68,11 +62,9 @@ public class GUI_Fader : UnityEngine.MonoBehaviour
 				// = -0.005) before the flag clears one frame later.
 				if (this.fader.color.a > 0)
 				{
-					float a = this.fader.color.a - this.fadeSpeed;
-					UnityEngine.Color temp_color_0 = this.fader.color;
-					temp_color_0.a = a;
-					UnityEngine.Color temp_pos_1;
-					this.fader.color = temp_pos_1 = temp_color_0;
+					UnityEngine.Color faderColor = this.fader.color;
+					faderColor.a -= this.fadeSpeed;
+					this.fader.color = faderColor;
 				}
 				else
 				{
@@ -83,11 +75,9 @@ public class GUI_Fader : UnityEngine.MonoBehaviour
 			{
 				if (this.fader.color.a < 1)
 				{
-					float a = this.fader.color.a + this.fadeSpeed;
-					UnityEngine.Color temp_color_2 = this.fader.color;
-					temp_color_2.a = a;
-					UnityEngine.Color temp_pos_3;
-					this.fader.color = temp_pos_3 = temp_color_2;
+					UnityEngine.Color faderColor = this.fader.color;
+					faderColor.a += this.fadeSpeed;
+					this.fader.color = faderColor;
 				}
 				else
 				{

@@ -120,11 +120,9 @@ public class GUI_consoleText : UnityEngine.MonoBehaviour
 		// stepwise scroll.
 		if (this.idleCounter > 10)
 		{
-			float ypos = this.transform.position.y + 0.0350F;
-			UnityEngine.Vector3 temp_obj_0 = this.transform.position;
-			temp_obj_0.y = ypos;
-			UnityEngine.Vector3 temp_obj_2;
-			this.transform.position = temp_obj_2 = temp_obj_0;
+			UnityEngine.Vector3 position = this.transform.position;
+			position.y += 0.0350F;
+			this.transform.position = position;
 			this.idleCounter = 0;
 		}
 		this.audio.clip = this.completeSound;

@@ -66,11 +66,9 @@ public class MenuInteraction : UnityEngine.MonoBehaviour
 		// level loads after alpha passes 1, about 200 frames from 0.
 		if (this.startFade)
 		{
-			float a = this.fader.color.a + 0.0050F;
-			UnityEngine.Color temp_color_0 = this.fader.color;
-			temp_color_0.a = a;
-			UnityEngine.Color temp_pos_1;
-			this.fader.color = temp_pos_1 = temp_color_0;
+			UnityEngine.Color faderColor = this.fader.color;
+			faderColor.a += 0.0050F;
+			this.fader.color = faderColor;
 			this.menuMusic.volume = this.menuMusic.volume - 0.010F;
 			if (this.fader.color.a > 1)
 			{

@@ -88,7 +88,7 @@ public class OrbitStringController : MonoBehaviour
         this.pullGlow = GameObject.Find("StringPull Glow");
         this.mCamera = GameObject.Find("Main Camera");
         this.spawnControlVars = this.spawnedBy.GetComponent("SpawnerControl");
-        this.rndV = new Vector3((float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1)).normalized;
+        this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
         this.nearestDistance = Random.Range(this.maxOrbitRange, this.minOrbitRange);
         object o = this.GetComponent(typeof(TrailRenderer));
         Boo.Lang.Runtime.RuntimeServices.SetProperty(o, "material", this.stringMaterial);
@@ -98,17 +98,17 @@ public class OrbitStringController : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        this.moveDirection = new Vector3((float)0, (float)0, (float)0);
+        this.moveDirection = new Vector3(0, 0, 0);
         this.pSharedVars = this.playerObject.GetComponent("SharedGameVars");
         // Every randomizeFlightTime steps this draws a new axis and a new radius: 1.2 to 1.5
         // around the player, or within the orbit range otherwise. z resets to 1 and then
         // increments, so with 50 the first change happens on call 52 and then every 50 calls.
         if (this.z > this.randomizeFlightTime)
         {
-            this.rndV = new Vector3((float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1)).normalized;
+            this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
             if (this.followThisObject == this.playerObject)
             {
-                this.nearestDistance = Random.Range(((float)1.5f), ((float)1.2f));
+                this.nearestDistance = Random.Range(1.5f, 1.2f);
             }
             else
             {
@@ -160,7 +160,7 @@ public class OrbitStringController : MonoBehaviour
                                 this.speed = 2f;
                                 // Zeroing the rotation makes TransformDirection below leave the
                                 // direction unchanged until orbiting rotates the string again.
-                                this.transform.eulerAngles = new Vector3((float)0, (float)0, (float)0);
+                                this.transform.eulerAngles = new Vector3(0, 0, 0);
                                 this.duringRandomFlight = false;
                                 this.pullGlow.light.color = Color.blue;
                             }
@@ -195,7 +195,7 @@ public class OrbitStringController : MonoBehaviour
             {
                 if (this.mCamera.camera.cullingMask != -513)
                 {
-                    this.transform.eulerAngles = new Vector3((float)0, (float)0, (float)0);
+                    this.transform.eulerAngles = new Vector3(0, 0, 0);
                     this.duringRandomFlight = false;
                     Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerIsPullingStrings", false);
                     Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerPullingSource", null);
@@ -236,7 +236,7 @@ public class OrbitStringController : MonoBehaviour
             {
                 if ((distToTarget > this.nearestDistance) && !this.duringRandomFlight)
                 {
-                    this.moveDirection *= (float)(-1);
+                    this.moveDirection *= -1;
                     // The direction is turned through the string's own rotation and applied in
                     // world space at speed units per second.
                     this.moveDirection = this.transform.TransformDirection(this.moveDirection);

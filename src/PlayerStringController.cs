@@ -114,7 +114,7 @@ public class PlayerStringController : MonoBehaviour
         this.pullGlow = GameObject.Find("StringPull Glow");
         this.mCamera = GameObject.Find("Main Camera");
         this.spawnControlVars = this.spawnedBy.GetComponent("SpawnerControl");
-        this.rndV = new Vector3((float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1)).normalized;
+        this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
         object o = this.GetComponent(typeof(TrailRenderer));
         // The trail material is set by property name on this object's TrailRenderer.
         Boo.Lang.Runtime.RuntimeServices.SetProperty(o, "material", this.stringMaterial);
@@ -156,10 +156,9 @@ public class PlayerStringController : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        PlayerStringController _procedure = this;
         // The lifetime check runs before the pause test, so u keeps counting even while the string
         // is paused.
-        _procedure.areWeDeadYet();
+        areWeDeadYet();
         if (this.takeABreak)
         {
             return;
@@ -168,15 +167,15 @@ public class PlayerStringController : MonoBehaviour
         // the input handlers read and write.
         this.pSharedVars = this.playerObject.GetComponent("SharedGameVars");
         object followThisObjectStringTargetDefinitions = this.followThisObject.GetComponent("stringsTargetDefinitions");
-        _procedure.calculateDistances();
-        _procedure.isItTimeToChangeFlight();
+        calculateDistances();
+        isItTimeToChangeFlight();
         // While the string follows the player, the orbit radius is drawn between 1.2 and 1.5.
         // Otherwise it comes from the target's minOrbit and maxOrbit: for example, 2 and 4 give a
         // fresh radius between 2 and 4 on every step, so the radius jitters rather than staying
         // fixed.
         if (this.followThisObject == this.playerObject)
         {
-            this.nearestDistance = (float)Random.Range(((float)1.5f), ((float)1.2f));
+            this.nearestDistance = Random.Range(1.5f, 1.2f);
         }
         else
         {
@@ -205,22 +204,22 @@ public class PlayerStringController : MonoBehaviour
                 // Input handling is skipped while the camera's culling mask equals this value.
                 if (this.mCamera.camera.cullingMask != -2561)
                 {
-                    _procedure.startStringsFollowPlayer();
+                    startStringsFollowPlayer();
                 }
             }
             if (this.fireHeld && !Input.GetButton("Fire1"))
             {
                 if (this.mCamera.camera.cullingMask != -2561)
                 {
-                    _procedure.stopStringsFollowPlayer();
+                    stopStringsFollowPlayer();
                 }
             }
             this.fireHeld = Input.GetButton("Fire1");
         }
         // Movement runs after input, and the distances are measured again, so a target change
         // made in this step takes effect at once.
-        _procedure.calculateDistances();
-        _procedure.moveThisString();
+        calculateDistances();
+        moveThisString();
         // The spawner's SpawnerControl receives the current target and idle object on every step
         // that gets past the pause test.
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.spawnControlVars, "currentStringTarget", this.followThisObject);
@@ -232,7 +231,7 @@ public class PlayerStringController : MonoBehaviour
     /// </summary>
     public virtual void moveThisString()
     {
-        this.moveDirection = new Vector3((float)0, (float)0, (float)0);
+        this.moveDirection = new Vector3(0, 0, 0);
         // Direction from the target to the string, normalized. It is negated below so the step
         // points at the target.
         this.moveDirection = this.transform.position - this.followThisObject.transform.position;
@@ -246,14 +245,14 @@ public class PlayerStringController : MonoBehaviour
         // string itself rotates about rndV around StringOrbitTargetObj at 200 degrees per second.
         if ((this.distToTarget > this.nearestDistance) && !this.duringRandomFlight)
         {
-            this.moveDirection *= (float)(-1);
+            this.moveDirection *= -1;
             this.moveDirection = this.transform.parent.TransformDirection(this.moveDirection);
             this.moveDirection *= this.speed;
             if (this.repositionStringOrbitTarget)
             {
                 // Places the orbit point once per approach, up to 0.5 units from the string on
                 // each axis.
-                Vector3 orbitOffset = new Vector3((float)Random.Range(((float)0.5f), ((float)0.5f) * (-1)), (float)Random.Range(((float)0.5f), ((float)0.5f) * (-1)), (float)Random.Range(((float)0.5f), ((float)0.5f) * (-1)));
+                Vector3 orbitOffset = new Vector3(Random.Range(0.5f, 0.5f * -1), Random.Range(0.5f, 0.5f * -1), Random.Range(0.5f, 0.5f * -1));
                 this.StringOrbitTargetObj.transform.position = this.transform.position + orbitOffset;
                 this.repositionStringOrbitTarget = false;
             }
@@ -317,8 +316,8 @@ public class PlayerStringController : MonoBehaviour
     {
         if (this.z > this.randomizeFlightTime)
         {
-            this.rndV = new Vector3((float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1), (float)Random.Range(((float)1) * (-1), (float)1)).normalized;
-            this.rndV2 = new Vector3((float)Random.Range(((float)1.7f), ((float)0.1f)), (float)Random.Range(((float)1.7f), ((float)0.1f)), (float)Random.Range(((float)1.7f), ((float)0.1f))).normalized;
+            this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
+            this.rndV2 = new Vector3(Random.Range(1.7f, 0.1f), Random.Range(1.7f, 0.1f), Random.Range(1.7f, 0.1f)).normalized;
             this.z = 1;
         }
         this.z = (this.z + 1);
@@ -350,7 +349,7 @@ public class PlayerStringController : MonoBehaviour
                     this.speed = 2f;
                     this.duringRandomFlight = false;
                     this.pullGlow.light.color = Color.blue;
-                    this.nearestDistance = (float)Random.Range(((float)1.5f), ((float)1.2f));
+                    this.nearestDistance = Random.Range(1.5f, 1.2f);
                 }
             }
             else

@@ -73,12 +73,11 @@ public class SpawnerControl : MonoBehaviour
 
 	public void FixedUpdate()
 	{
-		SpawnerControl spawnerControl = this;
 		if (spawnerEnabled)
 		{
 			if (y > pauseTime && spawnedAmount < maxAmount || y == 0)
 			{
-				spawnerControl.spawnString();
+				spawnString();
 				y = 1;
 			}
 			y = checked(y + 1);
@@ -111,23 +110,23 @@ public class SpawnerControl : MonoBehaviour
 			}
 			if (id == 1)
 			{
-				RuntimeServices.SetProperty(worldCtrl, "docking1ConnectedTo", (GameObject)null);
+				RuntimeServices.SetProperty(worldCtrl, "docking1ConnectedTo", null);
 			}
 			else if (id == 2)
 			{
-				RuntimeServices.SetProperty(worldCtrl, "docking2ConnectedTo", (GameObject)null);
+				RuntimeServices.SetProperty(worldCtrl, "docking2ConnectedTo", null);
 			}
 			else if (id == 3)
 			{
-				RuntimeServices.SetProperty(worldCtrl, "docking3ConnectedTo", (GameObject)null);
+				RuntimeServices.SetProperty(worldCtrl, "docking3ConnectedTo", null);
 			}
 			else if (id == 4)
 			{
-				RuntimeServices.SetProperty(worldCtrl, "docking4ConnectedTo", (GameObject)null);
+				RuntimeServices.SetProperty(worldCtrl, "docking4ConnectedTo", null);
 			}
 			else if (id == 5)
 			{
-				RuntimeServices.SetProperty(worldCtrl, "docking5ConnectedTo", (GameObject)null);
+				RuntimeServices.SetProperty(worldCtrl, "docking5ConnectedTo", null);
 			}
 		}
 		if (currentStringTarget != null && stringsNearCount > minNearCountToTriggerChange && currentStringTarget.name != transform.parent.name && !RuntimeServices.EqualityOperator(currentStringTarget, RuntimeServices.GetProperty(gObjSource, "draggerObject")))
@@ -159,7 +158,7 @@ public class SpawnerControl : MonoBehaviour
 	public void spawnString()
 	{
 		GameObject projectile = null;
-		Vector3 randomPosition = new Vector3(UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1), (float)0, UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1));
+		Vector3 randomPosition = new Vector3(UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1), 0, UnityEngine.Random.Range(randomSpawnPositionOffset, randomSpawnPositionOffset * -1));
 		Color randomColor = new Color(UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), UnityEngine.Random.Range(0f, 1f), 1f);
 		projectile = (GameObject)UnityEngine.Object.Instantiate(stringProjectile, transform.position, transform.rotation);
 		StringsFollowControl stringGeneratorScript = ((StringsFollowControl)(projectile.gameObject.GetComponentInChildren(typeof(StringsFollowControl))));

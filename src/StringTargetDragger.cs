@@ -108,7 +108,7 @@ public class StringTargetDragger : MonoBehaviour
 		minDistRange = 2.7f;
 		returnToOriginalPos = false;
 		blinkSpeed = 2f;
-		planeNormal = new Vector3((float)0, (float)1, (float)0);
+		planeNormal = new Vector3(0, 1, 0);
 		moveSpeed = 0.5f;
 		timer = 0f;
 		iHaveBeenDocked = false;
@@ -133,7 +133,6 @@ public class StringTargetDragger : MonoBehaviour
 
 	public void FixedUpdate()
 	{
-		StringTargetDragger stringTargetDragger = this;
 		if (id == 0)
 		{
 			UnityEngine.MonoBehaviour.print(RuntimeServices.op_Addition("ALERT! ID NOT SET IN: ", name));
@@ -150,7 +149,7 @@ public class StringTargetDragger : MonoBehaviour
 				{
 					moveSpeed = distToOrigPos / 6;
 					goToWhenIdle = origPos;
-					isDockedTo = (GameObject)null;
+					isDockedTo = null;
 					iHaveBeenDocked = false;
 					maxOrbit = oMaxOrbit;
 					minOrbit = oMinOrbit;
@@ -159,8 +158,8 @@ public class StringTargetDragger : MonoBehaviour
 				{
 					returnToStart = false;
 				}
-				stringTargetDragger.blink();
-				stringTargetDragger.moveDragger();
+				blink();
+				moveDragger();
 			}
 			else
 			{
@@ -201,7 +200,7 @@ public class StringTargetDragger : MonoBehaviour
 					}
 					else if (!iHaveBeenDocked)
 					{
-						isDockedTo = (GameObject)null;
+						isDockedTo = null;
 					}
 				}
 				else if (possibleDocking2 != null && distToDocking2 < minDistRange && distToOrigPos < maximumDistance && possibleDocking2.name != transform.parent.name)
@@ -221,7 +220,7 @@ public class StringTargetDragger : MonoBehaviour
 					}
 					else if (!iHaveBeenDocked)
 					{
-						isDockedTo = (GameObject)null;
+						isDockedTo = null;
 					}
 				}
 				else if (possibleDocking3 != null && distToDocking3 < minDistRange && distToOrigPos < maximumDistance && possibleDocking3.name != transform.parent.name)
@@ -241,7 +240,7 @@ public class StringTargetDragger : MonoBehaviour
 					}
 					else if (!iHaveBeenDocked)
 					{
-						isDockedTo = (GameObject)null;
+						isDockedTo = null;
 					}
 				}
 				else if (possibleDocking4 != null && distToDocking4 < minDistRange && distToOrigPos < maximumDistance && possibleDocking4.name != transform.parent.name)
@@ -261,7 +260,7 @@ public class StringTargetDragger : MonoBehaviour
 					}
 					else if (!iHaveBeenDocked)
 					{
-						isDockedTo = (GameObject)null;
+						isDockedTo = null;
 					}
 				}
 				else if (possibleDocking5 != null && distToDocking5 < minDistRange && distToOrigPos < maximumDistance && possibleDocking5.name != transform.parent.name)
@@ -281,14 +280,14 @@ public class StringTargetDragger : MonoBehaviour
 					}
 					else if (!iHaveBeenDocked)
 					{
-						isDockedTo = (GameObject)null;
+						isDockedTo = null;
 					}
 				}
 				else if (distToOrigPos > 0.1f && !iHaveBeenDocked)
 				{
 					moveSpeed = distToOrigPos / 6;
 					goToWhenIdle = origPos;
-					isDockedTo = (GameObject)null;
+					isDockedTo = null;
 					maxOrbit = oMaxOrbit;
 					minOrbit = oMinOrbit;
 				}
@@ -326,8 +325,8 @@ public class StringTargetDragger : MonoBehaviour
 					audio.PlayOneShot(soundDisconnect);
 					sT2 = false;
 				}
-				stringTargetDragger.moveDragger();
-				stringTargetDragger.blink();
+				moveDragger();
+				blink();
 			}
 		}
 	}
@@ -336,7 +335,7 @@ public class StringTargetDragger : MonoBehaviour
 	{
 		if (distToTarget > 0.1f)
 		{
-			moveDirection = new Vector3(0f, 0f, (float)0);
+			moveDirection = new Vector3(0f, 0f, 0f);
 			moveDirection = transform.position - goToWhenIdle;
 			moveDirection = Vector3.Normalize(moveDirection);
 			moveDirection *= -1;
@@ -400,10 +399,8 @@ public class StringTargetDragger : MonoBehaviour
 
 	public void OnMouseDrag()
 	{
-		StringTargetDragger stringTargetDragger = this;
-		Vector3 worldPosition = default(Vector3);
-		Camera camera = stringTargetDragger.FindCamera();
-		worldPosition = camera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, camera.nearClipPlane));
+		Camera camera = FindCamera();
+		Vector3 worldPosition = camera.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, camera.nearClipPlane));
 		worldPosition -= camera.transform.position;
 		currentProjectedOnPlaneNormal = Vector3.Dot(planeNormal, transform.position);
 		cameraProjectedOnPlaneNormal = Vector3.Dot(planeNormal, camera.transform.position);
@@ -412,20 +409,17 @@ public class StringTargetDragger : MonoBehaviour
 		worldPosition *= wantedDistanceFromCamera / (pOnPlaneNormal * -1);
 		worldPosition += camera.transform.position;
 		transform.position = worldPosition;
-		float keptY = rememberedYPos;
 		Vector3 position = transform.position;
-		float newY;
-		position.y = newY = keptY;
-		Vector3 newPosition;
-		transform.position = newPosition = position;
+		position.y = rememberedYPos;
+		transform.position = position;
 		iHaveBeenDocked = false;
 	}
 
 	public Camera FindCamera()
 	{
-		if ((bool)((MonoBehaviour)this).camera)
+		if ((bool)camera)
 		{
-			return ((MonoBehaviour)this).camera;
+			return camera;
 		}
 		else
 		{

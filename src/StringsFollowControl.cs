@@ -92,7 +92,7 @@ public class StringsFollowControl : MonoBehaviour
         spawner = spawnedBy.gameObject.GetComponent("SpawnerControl");
         draggerCtrl = draggerObject.GetComponent("StringTargetDragger");
         rndV = new Vector3(UnityEngine.Random.Range(1F * -1, 1F), UnityEngine.Random.Range(1F * -1, 1F), UnityEngine.Random.Range(1F * -1, 1F)).normalized;
-        System.Object thisTrail = ((TrailRenderer) this.GetComponent(typeof(TrailRenderer)));
+        System.Object thisTrail = this.GetComponent(typeof(TrailRenderer));
         Boo.Lang.Runtime.RuntimeServices.SetProperty(thisTrail, "material", stringMaterial);        
         followThisObject = idleObject;
         
@@ -164,7 +164,7 @@ public class StringsFollowControl : MonoBehaviour
                 Boo.Lang.Runtime.RuntimeServices.GetProperty(targetProperties, "maxOrbit"),
                 Boo.Lang.Runtime.RuntimeServices.GetProperty(targetProperties, "minOrbit")
             }, typeof(MonoBehaviour)));
-            targetIntersectCollider = (GameObject)((GameObject)(RuntimeServices.Coerce(Boo.Lang.Runtime.RuntimeServices.GetProperty(targetProperties, "targetIntersectCollider"), typeof(GameObject))));
+            targetIntersectCollider = ((GameObject)(RuntimeServices.Coerce(Boo.Lang.Runtime.RuntimeServices.GetProperty(targetProperties, "targetIntersectCollider"), typeof(GameObject))));
         }
         calculateDistances();
         isItTimeToChangeFlight();
@@ -231,7 +231,7 @@ public class StringsFollowControl : MonoBehaviour
                 repositionStringOrbitTarget = false;
             }
             transform.RotateAround(StringOrbitTargetObj.transform.position, rndV, followOrbitSpeed * UnityEngine.Time.deltaTime);
-            transform.parent.Translate(((Vector3)(moveDirection * UnityEngine.Time.deltaTime)), transform.parent);
+            transform.parent.Translate(moveDirection * UnityEngine.Time.deltaTime, transform.parent);
 
 
         }

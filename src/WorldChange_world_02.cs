@@ -115,7 +115,6 @@ public class WorldChange_world_02 : MonoBehaviour
 
     public void FixedUpdate()
     {
-        WorldChange_world_02 self_ = this;
         docking1ConnectedTo = ((GameObject)(RuntimeServices.Coerce(RuntimeServices.GetProperty(worldCtrl, "docking1ConnectedTo"), typeof(GameObject))));
         docking2ConnectedTo = ((GameObject)(RuntimeServices.Coerce(RuntimeServices.GetProperty(worldCtrl, "docking2ConnectedTo"), typeof(GameObject))));
         docking3ConnectedTo = ((GameObject)(RuntimeServices.Coerce(RuntimeServices.GetProperty(worldCtrl, "docking3ConnectedTo"), typeof(GameObject))));
@@ -132,7 +131,7 @@ public class WorldChange_world_02 : MonoBehaviour
             if (!(pointsToAdd == pointsAdded4) && pointsToAdd > pointsAdded4) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded4 = pointsAdded4 + 0.1f;
-                self_.pointsIncreaseSound();
+                pointsIncreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
@@ -146,28 +145,28 @@ public class WorldChange_world_02 : MonoBehaviour
             if (!(pointsAdded4 == 0f) && pointsAdded4 > 0) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded4 = pointsAdded4 - 0.1f;
-                self_.pointsDecreaseSound();
+                pointsDecreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
         }
         if (docking1ConnectedTo != null && docking1ConnectedTo.name == possibleDocking3.name) {
-            self_.smokeFade();
+            smokeFade();
             pointsToAdd = 25;
             if (!(pointsToAdd == pointsAdded1) && pointsToAdd > pointsAdded1) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded1 = pointsAdded1 + 0.1f;
-                self_.pointsIncreaseSound();
+                pointsIncreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
         }
         if (docking1ConnectedTo == null) {
-            self_.smokeOn();
+            smokeOn();
             if (!(pointsAdded1 == 0f) && pointsAdded1 > 0) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded1 = pointsAdded1 - 0.1f;
-                self_.pointsDecreaseSound();
+                pointsDecreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
@@ -188,7 +187,7 @@ public class WorldChange_world_02 : MonoBehaviour
             if (!(pointsAdded2 == 0f) && pointsAdded2 > 0) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded2 = pointsAdded2 - 0.1f;
-                self_.pointsDecreaseSound();
+                pointsDecreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
@@ -208,32 +207,32 @@ public class WorldChange_world_02 : MonoBehaviour
             if (!(pointsToAdd == pointsAdded2) && pointsToAdd > pointsAdded2) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded2 = pointsAdded2 + 0.1f;
-                self_.pointsIncreaseSound();
+                pointsIncreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
         }
         if (docking2ConnectedTo != null && docking2ConnectedTo.name == possibleDocking3.name) {
-            self_.smokeFade();
+            smokeFade();
             wasTreeConnected = true;
             pointsToAdd = 50;
             if (!(pointsToAdd == pointsAdded3) && pointsToAdd > pointsAdded3) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded3 = pointsAdded3 + 0.1f;
-                self_.pointsIncreaseSound();
+                pointsIncreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
         }
         if (docking2ConnectedTo == null) {
             if (wasTreeConnected) {
-                self_.smokeOn();
+                smokeOn();
                 wasTreeConnected = false;
             }
             if (!(pointsAdded3 == 0f) && pointsAdded3 > 0) {
                 RuntimeServices.SetProperty(worldCtrl, "worldBalance", RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 0.1f));
                 pointsAdded3 = pointsAdded3 - 0.1f;
-                self_.pointsDecreaseSound();
+                pointsDecreaseSound();
             } else {
                 RuntimeServices.SetProperty(worldCtrl, "blinkRate", 0.6f);
             }
