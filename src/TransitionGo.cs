@@ -22,7 +22,7 @@ public class TransitionGo : MonoBehaviour {
 
 	private float blinkRate =  0.6f;
 	private float nextBlink =  0;
-	private int i = 1;
+	private int blinkStep = 1;
 	
 	private RaycastHit hit;
 	
@@ -57,8 +57,8 @@ public class TransitionGo : MonoBehaviour {
 		// Only the first panel is checked for null before all three are used.
 		if (blinkPlane1 == null)return;
 		
-		// While balance is above 99, i and nextBlink are left untouched, so the sequence resumes
-		// from the same step if balance falls.
+		// While balance is above 99, blinkStep and nextBlink are left untouched, so the sequence
+		// resumes from the same step if balance falls.
 		if (worldCtrl.worldBalance > 99) 
 		{
 			blinkPlane1.material.color =  Color.white;
@@ -67,29 +67,29 @@ public class TransitionGo : MonoBehaviour {
 		
 		} else if (Time.time > nextBlink){
 			
-			if (i == 1){
+			if (blinkStep == 1){
 				blinkPlane1.material.color =  Color.white;
 				blinkPlane2.material.color =  Color.black;
 				blinkPlane3.material.color =  Color.black;
 				
 				nextBlink = Time.time+blinkRate;
 				
-				i =  2;
-			} else if (i ==  2){
+				blinkStep =  2;
+			} else if (blinkStep ==  2){
 				blinkPlane1.material.color =  Color.white;
 				blinkPlane2.material.color =  Color.white;
 				blinkPlane3.material.color =  Color.black;
 				
 				nextBlink = Time.time+blinkRate;
-				i =  3;
-			} else if (i ==  3){
+				blinkStep =  3;
+			} else if (blinkStep ==  3){
 				blinkPlane1.material.color =  Color.white;
 				blinkPlane2.material.color =  Color.white;
 				blinkPlane3.material.color =  Color.white;
 				
 				nextBlink = Time.time+blinkRate;
-				i =  4;
-			} else if (i ==  4){
+				blinkStep =  4;
+			} else if (blinkStep ==  4){
 				blinkPlane1.material.color =  Color.black;
 				blinkPlane2.material.color =  Color.black;
 				blinkPlane3.material.color =  Color.black;
@@ -97,7 +97,7 @@ public class TransitionGo : MonoBehaviour {
 				// The all-dark step waits twice as long; at a blinkRate of 0.6 the panels light
 				// one by one 0.6 s apart, and a full cycle takes 3 s.
 				nextBlink = Time.time+blinkRate*2;
-				i =  1;
+				blinkStep =  1;
 			} 
 			
 		}

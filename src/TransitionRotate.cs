@@ -76,7 +76,7 @@ public class TransitionRotate : MonoBehaviour
 	private float timer;
 	private bool switcher = false;
 
-	private int bC = 0;
+	private int blinkCount = 0;
 	public Material panelsMat;
 	
 	public void Start()
@@ -96,11 +96,11 @@ public class TransitionRotate : MonoBehaviour
 			// FLICKER
 			panelsMat.color = Color.red;
 			
-			bC = bC + 1;
+			blinkCount = blinkCount + 1;
 			
-			if(RuntimeServices.UnboxInt32(bC) > 10){
+			if(blinkCount > 10){
 				panelsMat.color = Color.black;
-				bC = 0;
+				blinkCount = 0;
 				nextBlink = Time.time + (blinkRate*2);
 			}
 			
@@ -283,13 +283,13 @@ public class TransitionRotate : MonoBehaviour
 
 						} else {
 									
-					if(RuntimeServices.UnboxInt32(count3) == 7){
+					if(count3 == 7){
 						faderColor = GUIFader.color;
 						faderColor.a = 1;
 						GUIFader.color = faderColor;
 						
 						audio.loop = true;
-						audio.pitch = RuntimeServices.UnboxSingle(1);
+						audio.pitch = 1;
 						audio.clip = soundFinal;
 						if(!audio.isPlaying)
 							audio.Play();

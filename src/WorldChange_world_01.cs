@@ -43,7 +43,7 @@ public class WorldChange_world_01 : MonoBehaviour
 
     public float pointsAdded1;
 
-    private int i;
+    private int cameraSequenceSteps;
 
     private bool camFix;
 
@@ -57,7 +57,7 @@ public class WorldChange_world_01 : MonoBehaviour
         nextSound = 0f;
         timer = 0f;
         u = 0;
-        i = 500;
+        cameraSequenceSteps = 500;
         camFix = false;
         bT = false;
     }
@@ -83,23 +83,22 @@ public class WorldChange_world_01 : MonoBehaviour
             return ;
         }
         if (!(camFix)) {
-            bool value = false;
-            object expressionValue = RuntimeServices.GetProperty(worldCtrl, "camera3");
-            RuntimeServices.SetProperty(expressionValue, "active", ((bool)(RuntimeServices.Coerce(value, typeof(bool)))));
-            UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(worldCtrl, "camera3", expressionValue)});
+            object camera3 = RuntimeServices.GetProperty(worldCtrl, "camera3");
+            RuntimeServices.SetProperty(camera3, "active", false);
+            UnityScript.Lang.UnityRuntimeServices.PropagateValueTypeChanges(new UnityScript.Lang.UnityRuntimeServices.ValueTypeChange[]{new UnityScript.Lang.UnityRuntimeServices.MemberValueTypeChange(worldCtrl, "camera3", camera3)});
             UnityScript.Lang.UnityRuntimeServices.Invoke(RuntimeServices.GetProperty(worldCtrl, "camera3"), "SetActiveRecursively", new object[]{
                         false}, typeof(MonoBehaviour));
             camFix = true;
         }
         if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.GetProperty(worldCtrl, "worldBalance"), 1))) {
-            if (i < 260 && (!RuntimeServices.ToBool(RuntimeServices.GetProperty(worldCtrl, "startedTransition")))) {
+            if (cameraSequenceSteps < 260 && (!RuntimeServices.ToBool(RuntimeServices.GetProperty(worldCtrl, "startedTransition")))) {
                 RuntimeServices.SetProperty(worldCtrl, "cameraCtrlEnabled", false);
                 UnityScript.Lang.UnityRuntimeServices.Invoke(RuntimeServices.GetProperty(worldCtrl, "camera2"), "SetActiveRecursively", new object[]{
                             false}, typeof(MonoBehaviour));
                 UnityScript.Lang.UnityRuntimeServices.Invoke(RuntimeServices.GetProperty(worldCtrl, "camera3"), "SetActiveRecursively", new object[]{
                             true}, typeof(MonoBehaviour));
             } else {
-                if (i == 500 && (!RuntimeServices.ToBool(RuntimeServices.GetProperty(worldCtrl, "startedTransition")))) {
+                if (cameraSequenceSteps == 500 && (!RuntimeServices.ToBool(RuntimeServices.GetProperty(worldCtrl, "startedTransition")))) {
                     RuntimeServices.SetProperty(worldCtrl, "cameraCtrlEnabled", false);
                     UnityScript.Lang.UnityRuntimeServices.Invoke(RuntimeServices.GetProperty(worldCtrl, "camera3"), "SetActiveRecursively", new object[]{
                                 false}, typeof(MonoBehaviour));
@@ -107,8 +106,8 @@ public class WorldChange_world_01 : MonoBehaviour
                                 true}, typeof(MonoBehaviour));
                 }
             }
-            i = checked(i - 1);
-            if (i < 1) {
+            cameraSequenceSteps = checked(cameraSequenceSteps - 1);
+            if (cameraSequenceSteps < 1) {
                 UnityScript.Lang.UnityRuntimeServices.Invoke(RuntimeServices.GetProperty(worldCtrl, "camera2"), "SetActiveRecursively", new object[]{
                             false}, typeof(MonoBehaviour));
                 UnityScript.Lang.UnityRuntimeServices.Invoke(RuntimeServices.GetProperty(worldCtrl, "camera3"), "SetActiveRecursively", new object[]{

@@ -30,7 +30,7 @@ public class WorldChange_world_02 : MonoBehaviour
 
     public float timer;
 
-    private int u;
+    private int smokeFadeSteps;
 
     public float pointsToAdd;
 
@@ -93,7 +93,7 @@ public class WorldChange_world_02 : MonoBehaviour
     public WorldChange_world_02()
     {
         timer = 0f;
-        u = 0;
+        smokeFadeSteps = 0;
         soundRate = 0.2f;
         nextSound = 0f;
         wasTreeConnected = false;
@@ -261,40 +261,40 @@ public class WorldChange_world_02 : MonoBehaviour
 
     public void smokeOn()
     {
-        object ctrl = smog.GetComponent(typeof(ParticleAnimator));
-        object ctrl2 = factorySmog.GetComponent(typeof(ParticleAnimator));
-        object emit = smog.GetComponent(typeof(ParticleEmitter));
-        RuntimeServices.SetProperty(emit, "emit", true);
-        u = 0;
-        Color[] expressionValue = ((Color[])(RuntimeServices.Coerce(RuntimeServices.GetProperty(ctrl, "colorAnimation"), typeof(Color[]))));
-        for (int i = 0; i < expressionValue.Length; i++) {
-            object expressionValue2 = RuntimeServices.GetProperty(RuntimeServices.GetSlice(ctrl, "colorAnimation", new object[]{
+        object smogAnimator = smog.GetComponent(typeof(ParticleAnimator));
+        object factorySmogAnimator = factorySmog.GetComponent(typeof(ParticleAnimator));
+        object smogEmitter = smog.GetComponent(typeof(ParticleEmitter));
+        RuntimeServices.SetProperty(smogEmitter, "emit", true);
+        smokeFadeSteps = 0;
+        Color[] colors = ((Color[])(RuntimeServices.Coerce(RuntimeServices.GetProperty(smogAnimator, "colorAnimation"), typeof(Color[]))));
+        for (int i = 0; i < colors.Length; i++) {
+            object alpha = RuntimeServices.GetProperty(RuntimeServices.GetSlice(smogAnimator, "colorAnimation", new object[]{
                         i}), "a");
-            smogGray.a = RuntimeServices.UnboxSingle(expressionValue2);
-            expressionValue[RuntimeServices.NormalizeArrayIndex(expressionValue, i)] = smogGray;
+            smogGray.a = RuntimeServices.UnboxSingle(alpha);
+            colors[RuntimeServices.NormalizeArrayIndex(colors, i)] = smogGray;
         }
-        RuntimeServices.SetProperty(ctrl, "colorAnimation", expressionValue);
-        RuntimeServices.SetProperty(ctrl2, "colorAnimation", expressionValue);
+        RuntimeServices.SetProperty(smogAnimator, "colorAnimation", colors);
+        RuntimeServices.SetProperty(factorySmogAnimator, "colorAnimation", colors);
     }
 
     public void smokeFade()
     {
-        object ctrl = smog.GetComponent(typeof(ParticleAnimator));
-        object ctrl2 = factorySmog.GetComponent(typeof(ParticleAnimator));
-        Color[] expressionValue = ((Color[])(RuntimeServices.Coerce(RuntimeServices.GetProperty(ctrl, "colorAnimation"), typeof(Color[]))));
-        for (int i = 0; i < expressionValue.Length; i++) {
-            object expressionValue2 = RuntimeServices.GetProperty(RuntimeServices.GetSlice(ctrl, "colorAnimation", new object[]{
+        object smogAnimator = smog.GetComponent(typeof(ParticleAnimator));
+        object factorySmogAnimator = factorySmog.GetComponent(typeof(ParticleAnimator));
+        Color[] colors = ((Color[])(RuntimeServices.Coerce(RuntimeServices.GetProperty(smogAnimator, "colorAnimation"), typeof(Color[]))));
+        for (int i = 0; i < colors.Length; i++) {
+            object alpha = RuntimeServices.GetProperty(RuntimeServices.GetSlice(smogAnimator, "colorAnimation", new object[]{
                         i}), "a");
-            smogWhite.a = RuntimeServices.UnboxSingle(expressionValue2);
-            expressionValue[RuntimeServices.NormalizeArrayIndex(expressionValue, i)] = smogWhite;
+            smogWhite.a = RuntimeServices.UnboxSingle(alpha);
+            colors[RuntimeServices.NormalizeArrayIndex(colors, i)] = smogWhite;
         }
-        RuntimeServices.SetProperty(ctrl, "colorAnimation", expressionValue);
-        RuntimeServices.SetProperty(ctrl2, "colorAnimation", expressionValue);
-        if (u > 900) {
-            object emit = smog.GetComponent(typeof(ParticleEmitter));
-            RuntimeServices.SetProperty(emit, "emit", false);
+        RuntimeServices.SetProperty(smogAnimator, "colorAnimation", colors);
+        RuntimeServices.SetProperty(factorySmogAnimator, "colorAnimation", colors);
+        if (smokeFadeSteps > 900) {
+            object smogEmitter = smog.GetComponent(typeof(ParticleEmitter));
+            RuntimeServices.SetProperty(smogEmitter, "emit", false);
         } else {
-            u = u + 1;
+            smokeFadeSteps = smokeFadeSteps + 1;
         }
     }
 

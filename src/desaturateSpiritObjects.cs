@@ -21,7 +21,7 @@ public class desaturateSpiritObjects : UnityEngine.MonoBehaviour
 
     public void Start()
     {
-        this.mats = ((UnityEngine.Component) (this)).renderer.materials;
+        this.mats = this.renderer.materials;
         {
             for (int i = 0; i < this.mats.Length; i++) {
                 float col1 = this.mats[i].color.r;

@@ -31,7 +31,7 @@ public class desaturateSpiritObjectsInChildrens : UnityEngine.MonoBehaviour
         // Both shaders are looked up once, before the loop, and shared by all materials.
         UnityEngine.Shader shader = UnityEngine.Shader.Find("Transparent/Diffuse");
         UnityEngine.Shader shader2 = UnityEngine.Shader.Find("Transparent/VertexLit");
-        object slaves = ((UnityEngine.Component) (this)).GetComponentsInChildren(typeof(UnityEngine.MeshRenderer));
+        object slaves = this.GetComponentsInChildren(typeof(UnityEngine.MeshRenderer));
         IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(slaves);
         while (enumerator.MoveNext()) {
             UnityEngine.MeshRenderer slave = ((UnityEngine.MeshRenderer) (Boo.Lang.Runtime.RuntimeServices.Coerce(enumerator.Current, typeof(UnityEngine.MeshRenderer))));

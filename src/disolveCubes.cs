@@ -44,22 +44,22 @@ public class disolveCubes : UnityEngine.MonoBehaviour
     {
         if (UnityEngine.Time.time > this.startTime) {
             if (this.moveUp == 1) {
-                ((UnityEngine.Component) (this)).transform.position = ((UnityEngine.Vector3) (((UnityEngine.Component) (this)).transform.position + this.moveVector));
+                this.transform.position = this.transform.position + this.moveVector;
                 this.moveVector *= this.speedIncrease;
                 // isSoundPlaying is never reset, so the sound starts only once in this component's
                 // lifetime.
                 if (!this.isSoundPlaying) {
-                    ((UnityEngine.Component) (this)).audio.pitch = UnityEngine.Random.Range(0.100000f, 2.000000f);
-                    ((UnityEngine.Component) (this)).audio.Play();
+                    this.audio.pitch = UnityEngine.Random.Range(0.100000f, 2.000000f);
+                    this.audio.Play();
                     this.isSoundPlaying = true;
                 }
             } else {
                 if (this.moveUp == 2) {
-                    ((UnityEngine.Component) (this)).transform.position = ((UnityEngine.Vector3) (((UnityEngine.Component) (this)).transform.position - this.moveVector));
+                    this.transform.position = this.transform.position - this.moveVector;
                     this.moveVector *= this.speedIncrease;
                     if (!this.isSoundPlaying) {
-                        ((UnityEngine.Component) (this)).audio.pitch = UnityEngine.Random.Range(0.100000f, 2.000000f);
-                        ((UnityEngine.Component) (this)).audio.Play();
+                        this.audio.pitch = UnityEngine.Random.Range(0.100000f, 2.000000f);
+                        this.audio.Play();
                         this.isSoundPlaying = true;
                     }
                 }

@@ -18,7 +18,7 @@ public class dockingVisualHelper : UnityEngine.MonoBehaviour
     public float rescaleFactor;
     public Vector3 origSize;
     public string daName;
-    private int cS;
+    private int connectedStrings;
     private UnityEngine.GameObject worldController;
     /// <summary>
     /// Typed as object, so each WorldControl member below is looked up by its name string while
@@ -33,11 +33,11 @@ public class dockingVisualHelper : UnityEngine.MonoBehaviour
     {
         this.worldController = UnityEngine.GameObject.Find("World Control");
         this.worldCtrl = this.worldController.GetComponent("WorldControl");
-        this.rescaleFactor = ((UnityEngine.Component) (this)).transform.localScale.x;
-        this.origSize = ((UnityEngine.Component) (this)).transform.localScale;
+        this.rescaleFactor = this.transform.localScale.x;
+        this.origSize = this.transform.localScale;
         // Matching is by this name, so two markers whose parents share a name both react to the
         // same dragger.
-        this.daName = ((UnityEngine.Object) (((UnityEngine.Component) (this)).transform.parent)).name;
+        this.daName = this.transform.parent.name;
     }
 
     public void FixedUpdate()
@@ -45,43 +45,41 @@ public class dockingVisualHelper : UnityEngine.MonoBehaviour
         // Draggers are tested in order 1 to 5 and the first match wins; the null test comes first
         // so name is never read from an empty connection.
         if (RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(this.worldCtrl, "dragger1ConnectedTo"), null) == false && RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(RuntimeServices.GetProperty(this.worldCtrl, "dragger1ConnectedTo"), "name"), this.daName)) {
-            this.cS = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner1ConnectedStrings"));
+            this.connectedStrings = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner1ConnectedStrings"));
         } else {
             if (RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(this.worldCtrl, "dragger2ConnectedTo"), null) == false && RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(RuntimeServices.GetProperty(this.worldCtrl, "dragger2ConnectedTo"), "name"), this.daName)) {
-                this.cS = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner2ConnectedStrings"));
+                this.connectedStrings = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner2ConnectedStrings"));
             } else {
                 if (RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(this.worldCtrl, "dragger3ConnectedTo"), null) == false && RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(RuntimeServices.GetProperty(this.worldCtrl, "dragger3ConnectedTo"), "name"), this.daName)) {
-                    this.cS = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner3ConnectedStrings"));
+                    this.connectedStrings = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner3ConnectedStrings"));
                 } else {
                     if (RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(this.worldCtrl, "dragger4ConnectedTo"), null) == false && RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(RuntimeServices.GetProperty(this.worldCtrl, "dragger4ConnectedTo"), "name"), this.daName)) {
-                        this.cS = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner4ConnectedStrings"));
+                        this.connectedStrings = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner4ConnectedStrings"));
                     } else {
                         if (RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(this.worldCtrl, "dragger5ConnectedTo"), null) == false && RuntimeServices.EqualityOperator(RuntimeServices.GetProperty(RuntimeServices.GetProperty(this.worldCtrl, "dragger5ConnectedTo"), "name"), this.daName)) {
-                            this.cS = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner5ConnectedStrings"));
+                            this.connectedStrings = RuntimeServices.UnboxInt32(RuntimeServices.GetProperty(this.worldCtrl, "spawner5ConnectedStrings"));
                         } else {
                             // No dragger is connected to this parent.
-                            this.cS = 0;
+                            this.connectedStrings = 0;
                         }
                     }
                 }
             }
         }
-        if (this.cS == 0) {
-            ((UnityEngine.Component) (this)).transform.localScale = ((UnityEngine.Vector3) (this.origSize));
+        if (this.connectedStrings == 0) {
+            this.transform.localScale = this.origSize;
         } else {
             // Counts of 1 to 5 rescale; a count of 6 or more, or below zero, leaves the last scale
             // in place.
-            if (this.cS < 6) {
+            if (this.connectedStrings < 6) {
                 // For example an original x scale of 0.4 and 3 strings give x and z of 1.2, while
                 // y keeps its current value.
-                float newScaleX = this.rescaleFactor*cS;
-                UnityEngine.Vector3 pos = ((UnityEngine.Component) (this)).transform.localScale;
-                pos.x = newScaleX;
-                ((UnityEngine.Component) (this)).transform.localScale = ((UnityEngine.Vector3) (pos));
-                float newScaleZ = this.rescaleFactor*cS;
-                UnityEngine.Vector3 pos2 = ((UnityEngine.Component) (this)).transform.localScale;
-                pos2.z = newScaleZ;
-                ((UnityEngine.Component) (this)).transform.localScale = ((UnityEngine.Vector3) (pos2));
+                UnityEngine.Vector3 scale = this.transform.localScale;
+                scale.x = this.rescaleFactor*this.connectedStrings;
+                this.transform.localScale = scale;
+                scale = this.transform.localScale;
+                scale.z = this.rescaleFactor*this.connectedStrings;
+                this.transform.localScale = scale;
             }
         }
     }

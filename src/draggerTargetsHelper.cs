@@ -31,40 +31,36 @@ public class draggerTargetsHelper : UnityEngine.MonoBehaviour
     public void FixedUpdate()
     {
         float distance = UnityEngine.Vector3.Distance(this.stringColliderSource.transform.position, this.stringColliderTarget.transform.position);
-        UnityEngine.Vector3 direction = ((UnityEngine.Vector3) (this.stringColliderTarget.transform.position - this.stringColliderSource.transform.position));
+        UnityEngine.Vector3 direction = this.stringColliderTarget.transform.position - this.stringColliderSource.transform.position;
         // Adding half of the source-to-target vector to the source gives the midpoint.
-        UnityEngine.Vector3 middlePos = ((UnityEngine.Vector3) (this.stringColliderSource.transform.position + 0.500000f*direction));
+        UnityEngine.Vector3 middlePos = this.stringColliderSource.transform.position + 0.500000f*direction;
         {
             // The three blocks set x, y and z one at a time, ending with the position equal to
             // middlePos.
-            float value = middlePos.x;
-            UnityEngine.Vector3 pos = ((UnityEngine.Component) (this)).transform.position;
-            pos.x = value;
-            ((UnityEngine.Component) (this)).transform.position = ((UnityEngine.Vector3) (pos));
+            UnityEngine.Vector3 pos = this.transform.position;
+            pos.x = middlePos.x;
+            this.transform.position = pos;
         }
         {
-            float value = middlePos.y;
-            UnityEngine.Vector3 pos = ((UnityEngine.Component) (this)).transform.position;
-            pos.y = value;
-            ((UnityEngine.Component) (this)).transform.position = ((UnityEngine.Vector3) (pos));
+            UnityEngine.Vector3 pos = this.transform.position;
+            pos.y = middlePos.y;
+            this.transform.position = pos;
         }
         {
-            float value = middlePos.z;
-            UnityEngine.Vector3 pos = ((UnityEngine.Component) (this)).transform.position;
-            pos.z = value;
-            ((UnityEngine.Component) (this)).transform.position = ((UnityEngine.Vector3) (pos));
+            UnityEngine.Vector3 pos = this.transform.position;
+            pos.z = middlePos.z;
+            this.transform.position = pos;
         }
         {
             // Distance is divided by 12; for example points 24 units apart give a z scale of 2.
-            float value = distance/12;
-            UnityEngine.Vector3 pos = ((UnityEngine.Component) (this)).transform.localScale;
-            pos.z = value;
-            ((UnityEngine.Component) (this)).transform.localScale = ((UnityEngine.Vector3) (pos));
+            UnityEngine.Vector3 scale = this.transform.localScale;
+            scale.z = distance/12;
+            this.transform.localScale = scale;
         }
         // Passing the camera direction as the up hint rolls the marker around its forward axis so
         // its local up leans toward the camera.
-        UnityEngine.Vector3 cameraDirection = ((UnityEngine.Vector3) (((UnityEngine.Component) (this.mainCam)).transform.position - ((UnityEngine.Component) (this)).transform.position));
-        ((UnityEngine.Component) (this)).transform.LookAt(this.stringColliderTarget.transform.position, cameraDirection);
+        UnityEngine.Vector3 cameraDirection = this.mainCam.transform.position - this.transform.position;
+        this.transform.LookAt(this.stringColliderTarget.transform.position, cameraDirection);
     }
 
     public void Main()

@@ -23,8 +23,8 @@ public class faceToCam : UnityEngine.MonoBehaviour
     public void Update()
     {
         // Looks along the direction toward the camera.
-        UnityEngine.Vector3 cameraDirection = ((UnityEngine.Vector3) (((UnityEngine.Component) (this.mainCam)).transform.position - ((UnityEngine.Component) (this)).transform.position));
-        ((UnityEngine.Component) (this)).transform.LookAt(((UnityEngine.Component) (this)).transform.position + cameraDirection);
+        UnityEngine.Vector3 cameraDirection = this.mainCam.transform.position - this.transform.position;
+        this.transform.LookAt(this.transform.position + cameraDirection);
     }
 
     public void Main()
