@@ -30,10 +30,11 @@ public class OrbitStringController : MonoBehaviour
     /// </summary>
     private bool takeABreak;
     /// <summary>
-    /// z counts steps toward the next axis and radius change; u counts them toward the end of life.
+    /// flightTime counts steps toward the next axis and radius change; stringLife counts them
+    /// toward the end of life.
     /// </summary>
-    private int z;
-    private int u;
+    private int flightTime;
+    private int stringLife;
     /// <summary>
     /// Set once the string has died, so the spawner's count is lowered only once.
     /// </summary>
@@ -73,8 +74,8 @@ public class OrbitStringController : MonoBehaviour
         this.moveDirection = Vector3.zero;
         this.duringRandomFlight = false;
         this.takeABreak = false;
-        this.z = 0;
-        this.u = 0;
+        this.flightTime = 0;
+        this.stringLife = 0;
     }
 
     /// <summary>
@@ -90,8 +91,8 @@ public class OrbitStringController : MonoBehaviour
         this.spawnControlVars = this.spawnedBy.GetComponent("SpawnerControl");
         this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
         this.nearestDistance = Random.Range(this.maxOrbitRange, this.minOrbitRange);
-        object o = this.GetComponent(typeof(TrailRenderer));
-        Boo.Lang.Runtime.RuntimeServices.SetProperty(o, "material", this.stringMaterial);
+        object thisTrail = this.GetComponent(typeof(TrailRenderer));
+        Boo.Lang.Runtime.RuntimeServices.SetProperty(thisTrail, "material", this.stringMaterial);
         this.followThisObject = this.idleObject;
         this.fireHeld = Input.GetButton("Fire1");
     }
@@ -101,9 +102,9 @@ public class OrbitStringController : MonoBehaviour
         this.moveDirection = new Vector3(0, 0, 0);
         this.pSharedVars = this.playerObject.GetComponent("SharedGameVars");
         // Every randomizeFlightTime steps this draws a new axis and a new radius: 1.2 to 1.5
-        // around the player, or within the orbit range otherwise. z resets to 1 and then
+        // around the player, or within the orbit range otherwise. flightTime resets to 1 and then
         // increments, so with 50 the first change happens on call 52 and then every 50 calls.
-        if (this.z > this.randomizeFlightTime)
+        if (this.flightTime > this.randomizeFlightTime)
         {
             this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
             if (this.followThisObject == this.playerObject)
@@ -114,9 +115,9 @@ public class OrbitStringController : MonoBehaviour
             {
                 this.nearestDistance = Random.Range(this.maxOrbitRange, this.minOrbitRange);
             }
-            this.z = 1;
+            this.flightTime = 1;
         }
-        this.z = (this.z + 1);
+        this.flightTime = (this.flightTime + 1);
         // Distance, input and movement work is skipped when idleObject is missing, though the
         // lifetime count below still runs. Both connectors are read here without a null check, so
         // they must be assigned.
@@ -199,16 +200,16 @@ public class OrbitStringController : MonoBehaviour
                     this.duringRandomFlight = false;
                     Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerIsPullingStrings", false);
                     Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerPullingSource", null);
-                    object spawnedByGetComponentSpawnerDefinitions = this.spawnedBy.GetComponent("SpawnerDefinitions");
+                    object spawnerDefinitions = this.spawnedBy.GetComponent("SpawnerDefinitions");
                     if ((distPlayerToConnector1 < 3.5f) && (distToPlayer < 3.5f))
                     {
                         this.followThisObject = this.connectorObject1;
-                        Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerDefinitions, "idleObject", this.connectorObject1);
+                        Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnerDefinitions, "idleObject", this.connectorObject1);
                     }
                     else if ((distPlayerToConnector2 < 3.5f) && (distToPlayer < 3.5f))
                     {
                         this.followThisObject = this.connectorObject2;
-                        Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerDefinitions, "idleObject", this.connectorObject2);
+                        Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnerDefinitions, "idleObject", this.connectorObject2);
                     }
                     else
                     {
@@ -267,16 +268,16 @@ public class OrbitStringController : MonoBehaviour
             }
         }
         // Once the string has lived past maxStringLife steps, it pauses and the spawner's
-        // spawnedAmount drops by one, once. u then restarts from 1.
-        if ((this.u > this.maxStringLife) && !this.deadCountSet)
+        // spawnedAmount drops by one, once. stringLife then restarts from 1.
+        if ((this.stringLife > this.maxStringLife) && !this.deadCountSet)
         {
             this.takeABreak = true;
             this.deadCountSet = true;
-            object spawnedByGetComponentSpawnerControl = this.spawnedBy.gameObject.GetComponent("SpawnerControl");
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.GetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount"), 1));
-            this.u = 1;
+            object spawnerControl = this.spawnedBy.gameObject.GetComponent("SpawnerControl");
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnerControl, "spawnedAmount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.GetProperty(spawnerControl, "spawnedAmount"), 1));
+            this.stringLife = 1;
         }
-        this.u = (this.u + 1);
+        this.stringLife = (this.stringLife + 1);
         // The current target and idle object are reported to SpawnerControl on every step, paused
         // or not.
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.spawnControlVars, "currentStringTarget", this.followThisObject);

@@ -35,11 +35,11 @@ public class PlayerStringController : MonoBehaviour
     /// </summary>
     private bool takeABreak;
     /// <summary>
-    /// z counts FixedUpdate steps toward the next orbit-axis change; u counts them toward the end
-    /// of the string's life.
+    /// flightTime counts FixedUpdate steps toward the next orbit-axis change; stringLife counts
+    /// them toward the end of the string's life.
     /// </summary>
-    private int z;
-    private int u;
+    private int flightTime;
+    private int stringLife;
     /// <summary>
     /// Set once the string has died, so the spawner's count is lowered only once.
     /// </summary>
@@ -98,8 +98,8 @@ public class PlayerStringController : MonoBehaviour
         this.moveDirection = Vector3.zero;
         this.duringRandomFlight = false;
         this.takeABreak = false;
-        this.z = 0;
-        this.u = 0;
+        this.flightTime = 0;
+        this.stringLife = 0;
         this.repositionStringOrbitTarget = true;
     }
 
@@ -115,9 +115,9 @@ public class PlayerStringController : MonoBehaviour
         this.mCamera = GameObject.Find("Main Camera");
         this.spawnControlVars = this.spawnedBy.GetComponent("SpawnerControl");
         this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
-        object o = this.GetComponent(typeof(TrailRenderer));
+        object thisTrail = this.GetComponent(typeof(TrailRenderer));
         // The trail material is set by property name on this object's TrailRenderer.
-        Boo.Lang.Runtime.RuntimeServices.SetProperty(o, "material", this.stringMaterial);
+        Boo.Lang.Runtime.RuntimeServices.SetProperty(thisTrail, "material", this.stringMaterial);
         this.followThisObject = this.idleObject;
         this.fireHeld = Input.GetButton("Fire1");
     }
@@ -156,8 +156,8 @@ public class PlayerStringController : MonoBehaviour
 
     public virtual void FixedUpdate()
     {
-        // The lifetime check runs before the pause test, so u keeps counting even while the string
-        // is paused.
+        // The lifetime check runs before the pause test, so stringLife keeps counting even while the
+        // string is paused.
         areWeDeadYet();
         if (this.takeABreak)
         {
@@ -166,7 +166,7 @@ public class PlayerStringController : MonoBehaviour
         // Fetched every step by type name. The player's SharedGameVars holds the pull flags that
         // the input handlers read and write.
         this.pSharedVars = this.playerObject.GetComponent("SharedGameVars");
-        object followThisObjectStringTargetDefinitions = this.followThisObject.GetComponent("stringsTargetDefinitions");
+        object targetDefinitions = this.followThisObject.GetComponent("stringsTargetDefinitions");
         calculateDistances();
         isItTimeToChangeFlight();
         // While the string follows the player, the orbit radius is drawn between 1.2 and 1.5.
@@ -182,9 +182,9 @@ public class PlayerStringController : MonoBehaviour
             // Random.Range is invoked by name because the orbit limits arrive as untyped property
             // values.
             this.nearestDistance = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(Random), "Range", new object[] {
-                Boo.Lang.Runtime.RuntimeServices.GetProperty(followThisObjectStringTargetDefinitions, "maxOrbit"),
-                Boo.Lang.Runtime.RuntimeServices.GetProperty(followThisObjectStringTargetDefinitions, "minOrbit")}, typeof(MonoBehaviour)));
-            this.targetIntersectCollider = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Boo.Lang.Runtime.RuntimeServices.GetProperty(followThisObjectStringTargetDefinitions, "targetIntersectCollider"), typeof(GameObject));
+                Boo.Lang.Runtime.RuntimeServices.GetProperty(targetDefinitions, "maxOrbit"),
+                Boo.Lang.Runtime.RuntimeServices.GetProperty(targetDefinitions, "minOrbit")}, typeof(MonoBehaviour)));
+            this.targetIntersectCollider = (GameObject)Boo.Lang.Runtime.RuntimeServices.Coerce(Boo.Lang.Runtime.RuntimeServices.GetProperty(targetDefinitions, "targetIntersectCollider"), typeof(GameObject));
         }
         // Holding fire while the string is farther than maxLength from its source and not orbiting
         // pauses it permanently. With maxLength 10 and the string 12 units out, a held button
@@ -286,41 +286,41 @@ public class PlayerStringController : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts steps of life. When u passes maxStringLife, the string is paused, the spawner's
-    /// spawnedAmount is lowered by one and the explosion emitter, if set, starts emitting. With
-    /// maxStringLife 500, u starts at 0 and the block runs once, on the 502nd call.
+    /// Counts steps of life. When stringLife passes maxStringLife, the string is paused, the
+    /// spawner's spawnedAmount is lowered by one and the explosion emitter, if set, starts emitting.
+    /// With maxStringLife 500, stringLife starts at 0 and the block runs once, on the 502nd call.
     /// </summary>
     public virtual void areWeDeadYet()
     {
-        if ((this.u > this.maxStringLife) && !this.deadCountSet)
+        if ((this.stringLife > this.maxStringLife) && !this.deadCountSet)
         {
             this.takeABreak = true;
             this.deadCountSet = true;
-            object spawnedByGetComponentSpawnerControl = this.spawnedBy.gameObject.GetComponent("SpawnerControl");
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.GetProperty(spawnedByGetComponentSpawnerControl, "spawnedAmount"), 1));
+            object spawnerControl = this.spawnedBy.gameObject.GetComponent("SpawnerControl");
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnerControl, "spawnedAmount", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Subtraction", Boo.Lang.Runtime.RuntimeServices.GetProperty(spawnerControl, "spawnedAmount"), 1));
             if (this.explosionEmitter != null)
             {
                 this.explosionEmitter.particleEmitter.emit = true;
             }
-            this.u = 1;
+            this.stringLife = 1;
         }
-        this.u = (this.u + 1);
+        this.stringLife = (this.stringLife + 1);
     }
 
     /// <summary>
-    /// Picks a new orbit axis every randomizeFlightTime steps. z is reset to 1 and then raised, so
-    /// with randomizeFlightTime 100 the first change happens on the 102nd call and later ones every
-    /// 100 calls.
+    /// Picks a new orbit axis every randomizeFlightTime steps. flightTime is reset to 1 and then
+    /// raised, so with randomizeFlightTime 100 the first change happens on the 102nd call and later
+    /// ones every 100 calls.
     /// </summary>
     public virtual void isItTimeToChangeFlight()
     {
-        if (this.z > this.randomizeFlightTime)
+        if (this.flightTime > this.randomizeFlightTime)
         {
             this.rndV = new Vector3(Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f), Random.Range(1f * -1, 1f)).normalized;
             this.rndV2 = new Vector3(Random.Range(1.7f, 0.1f), Random.Range(1.7f, 0.1f), Random.Range(1.7f, 0.1f)).normalized;
-            this.z = 1;
+            this.flightTime = 1;
         }
-        this.z = (this.z + 1);
+        this.flightTime = (this.flightTime + 1);
     }
 
     /// <summary>
@@ -387,16 +387,16 @@ public class PlayerStringController : MonoBehaviour
         this.duringRandomFlight = false;
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerIsPullingStrings", false);
         Boo.Lang.Runtime.RuntimeServices.SetProperty(this.pSharedVars, "playerPullingSource", null);
-        object spawnedByGetComponentSpawnerDefinitions = this.spawnedBy.GetComponent("SpawnerDefinitions");
+        object spawnerDefinitions = this.spawnedBy.GetComponent("SpawnerDefinitions");
         if ((this.connectorObject1 != null) && (this.distPlayerToConnector1 < 3.5f) && (this.distToPlayer < 3.5f))
         {
             this.followThisObject = this.connectorObject1;
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerDefinitions, "idleObject", this.connectorObject1);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnerDefinitions, "idleObject", this.connectorObject1);
         }
         else if ((this.connectorObject2 != null) && (this.distPlayerToConnector2 < 3.5f) && (this.distToPlayer < 3.5f))
         {
             this.followThisObject = this.connectorObject2;
-            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnedByGetComponentSpawnerDefinitions, "idleObject", this.connectorObject2);
+            Boo.Lang.Runtime.RuntimeServices.SetProperty(spawnerDefinitions, "idleObject", this.connectorObject2);
         }
         else
         {

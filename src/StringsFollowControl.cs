@@ -44,8 +44,8 @@ public class StringsFollowControl : MonoBehaviour
     
     private bool duringRandomFlight = false;
     private bool takeABreak = false;
-    private int z = 0;
-    private int u = 0;
+    private int flightTime = 0;
+    private int stringLife = 0;
     private Vector3 rndV;
     private Vector3 rndV2;
     private float nearestDistance;
@@ -253,7 +253,7 @@ public class StringsFollowControl : MonoBehaviour
     }
     public virtual void areWeDeadYet()
     {
-        if ( u > maxStringLife )
+        if ( stringLife > maxStringLife )
         {
             takeABreak = true;
             if (!deadCountSet)
@@ -272,19 +272,19 @@ public class StringsFollowControl : MonoBehaviour
         }
         else
         {
-            u = u + 1;
+            stringLife = stringLife + 1;
         }
     }
 
     public virtual void isItTimeToChangeFlight()
     {
-        if (z > randomizeFlightTime)
+        if (flightTime > randomizeFlightTime)
         {
             rndV = new Vector3(UnityEngine.Random.Range(1F * -1, 1F), UnityEngine.Random.Range(1F * -1, 1F), UnityEngine.Random.Range(1F * -1, 1F)).normalized;
             rndV2 = new Vector3(UnityEngine.Random.Range(1.7F, 0.1F), UnityEngine.Random.Range(1.7F, 0.1F), UnityEngine.Random.Range(1.7F, 0.1F)).normalized;
-            z = 1;
+            flightTime = 1;
         }
-        z = z + 1;
+        flightTime = flightTime + 1;
     }
     public virtual void Main()
     {
