@@ -128,10 +128,10 @@ public class ControllerCamera : MonoBehaviour
 			object flickerEnabled = RuntimeServices.GetProperty(worldCtrl, "enableCameraFlicker");
 			distance -= Input.GetAxis("Mouse ScrollWheel") * Time.deltaTime * zoomRate * Mathf.Abs(distance);
 			distance = Mathf.Clamp(distance, minDistance, maxDistance);
-			Quaternion quaternion = Quaternion.Euler(y, x, 0f);
-			Vector3 vector = target.position - (quaternion * Vector3.forward * distance + new Vector3(0f, targetHeight * -1f, 0f));
-			base.transform.rotation = quaternion;
-			base.transform.position = vector;
+			Quaternion rotation = Quaternion.Euler(y, x, 0f);
+			Vector3 position = target.position - (rotation * Vector3.forward * distance + new Vector3(0f, targetHeight * -1f, 0f));
+			base.transform.rotation = rotation;
+			base.transform.position = position;
 			if ((Input.GetMouseButton(0) && !RuntimeServices.ToBool(RuntimeServices.GetProperty(worldCtrl, "playerIsPullingStrings"))) || (Input.GetMouseButton(1) && !RuntimeServices.ToBool(RuntimeServices.GetProperty(worldCtrl, "playerIsPullingStrings"))))
 			{
 				x += Input.GetAxis("Mouse X") * xSpeed * 0.02f;
@@ -188,7 +188,7 @@ public class ControllerCamera : MonoBehaviour
 				}
 				RenderSettings.fogDensity = 0.007f;
 				base.camera.cullingMask = -2561;
-				if (target.position.y < (float)tMoveScale)
+				if (target.position.y < tMoveScale)
 				{
 					Vector3 raisedPosition = target.position;
 					raisedPosition.y = target.position.y + camAdjustSpeed;
@@ -247,7 +247,7 @@ public class ControllerCamera : MonoBehaviour
 						base.camera.cullingMask = -1;
 					}
 				}
-				if (target.position.y > (float)tMoveScale * -1f)
+				if (target.position.y > tMoveScale * -1f)
 				{
 					Vector3 loweredPosition = target.position;
 					loweredPosition.y = target.position.y - camAdjustSpeed;
@@ -281,7 +281,7 @@ public class ControllerCamera : MonoBehaviour
 		}
 	}
 
-	public void OnTriggerStay(Collider rawr)
+	public void OnTriggerStay(Collider other)
 	{
 		distance += 0.1f;
 	}

@@ -97,10 +97,10 @@ public class ControllerCamera_tutorial : MonoBehaviour
 	{
 		distance -= Input.GetAxis("Mouse ScrollWheel") * Time.deltaTime * zoomRate * Mathf.Abs(distance);
 		distance = Mathf.Clamp(distance, minDistance, maxDistance);
-		Quaternion quaternion = Quaternion.Euler(y, x, 0f);
-		Vector3 vector = target.position - (quaternion * Vector3.forward * distance + new Vector3(0f, targetHeight * -1f, 0f));
-		base.transform.rotation = quaternion;
-		base.transform.position = vector;
+		Quaternion rotation = Quaternion.Euler(y, x, 0f);
+		Vector3 position = target.position - (rotation * Vector3.forward * distance + new Vector3(0f, targetHeight * -1f, 0f));
+		base.transform.rotation = rotation;
+		base.transform.position = position;
 		if (Input.GetMouseButton(0) || Input.GetMouseButton(1))
 		{
 			x += Input.GetAxis("Mouse X") * xSpeed * 0.02f;
@@ -124,7 +124,7 @@ public class ControllerCamera_tutorial : MonoBehaviour
 		}
 	}
 
-	public void OnTriggerStay(Collider rawr)
+	public void OnTriggerStay(Collider other)
 	{
 		distance += 0.1f;
 	}

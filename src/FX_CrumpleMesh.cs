@@ -40,14 +40,13 @@ public class FX_CrumpleMesh : UnityEngine.MonoBehaviour
 		}
 		UnityEngine.Vector3[] vertices = new UnityEngine.Vector3[this.baseVertices.Length];
 		// A different offset for each axis keeps the x, y and z noise from moving in step.
-		float time = (UnityEngine.Time.time * this.speed) + 0.1365143F;
+		float dx = (UnityEngine.Time.time * this.speed) + 0.1365143F;
 		float dy = (UnityEngine.Time.time * this.speed) + 1.21688F;
 		float dz = (UnityEngine.Time.time * this.speed) + 2.5564F;
 		for (int i = 0; i < vertices.Length; i++)
 		{
-			UnityEngine.Vector3[] sourceVertices = this.baseVertices;
-			UnityEngine.Vector3 vert = sourceVertices[i];
-			vert.x += (this.noise.Noise(time + vert.x, time + vert.y, time + vert.z) * this.scale);
+			UnityEngine.Vector3 vert = this.baseVertices[i];
+			vert.x += (this.noise.Noise(dx + vert.x, dx + vert.y, dx + vert.z) * this.scale);
 			vert.y += (this.noise.Noise(dy + vert.x, dy + vert.y, dy + vert.z) * this.scale);
 			vert.z += (this.noise.Noise(dz + vert.x, dz + vert.y, dz + vert.z) * this.scale);
 			vertices[i] = vert;

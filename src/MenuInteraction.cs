@@ -59,7 +59,6 @@ public class MenuInteraction : UnityEngine.MonoBehaviour
 	public void Update()
 	{
 		UnityEngine.RaycastHit hit;
-		hit = default(UnityEngine.RaycastHit);
 		UnityEngine.Ray ray = UnityEngine.Camera.main.ScreenPointToRay(UnityEngine.Input.mousePosition);
 		// Once started, the fade runs every frame whatever the mouse does. Alpha rises by 0.005
 		// and volume falls by 0.01 per frame, so music at volume 1 is silent after 100 frames. The

@@ -96,16 +96,16 @@ public class ScreenTransitionFlicker_backup : MonoBehaviour
 		{
 			if (f > fD)
 			{
-				object obj = RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetProperty(RuntimeServices.GetProperty(texture1, "color"), "a"), 0.1f);
-				object texture2 = RuntimeServices.GetProperty(texture1, "color");
-				RuntimeServices.SetProperty(texture2, "a", obj);
-				UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(texture1, "color", texture2) });
+				object alpha = RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.GetProperty(RuntimeServices.GetProperty(texture1, "color"), "a"), 0.1f);
+				object color = RuntimeServices.GetProperty(texture1, "color");
+				RuntimeServices.SetProperty(color, "a", alpha);
+				UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(texture1, "color", color) });
 				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(RuntimeServices.GetProperty(texture1, "color"), "a"), 0)))
 				{
-					int color = 1;
-					object texture3 = RuntimeServices.GetProperty(texture1, "color");
-					RuntimeServices.SetProperty(texture3, "a", color);
-					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(texture1, "color", texture3) });
+					int resetAlpha = 1;
+					object resetColor = RuntimeServices.GetProperty(texture1, "color");
+					RuntimeServices.SetProperty(resetColor, "a", resetAlpha);
+					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(texture1, "color", resetColor) });
 					f = 0;
 					count3 = checked(count3 + 1);
 					fD = checked(fD - 2);

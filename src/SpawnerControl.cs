@@ -18,7 +18,7 @@ public class SpawnerControl : MonoBehaviour
 
 	public int maxAmount;
 
-	private int y;
+	private int stepsSinceSpawn;
 
 	public int spawnedAmount;
 
@@ -50,7 +50,7 @@ public class SpawnerControl : MonoBehaviour
 		randomColored = false;
 		pauseTime = 5;
 		maxAmount = 20;
-		y = 0;
+		stepsSinceSpawn = 0;
 		spawnedAmount = 0;
 		randomSpawnPositionOffset = 1f;
 		minNearCountToTriggerChange = 5;
@@ -75,12 +75,12 @@ public class SpawnerControl : MonoBehaviour
 	{
 		if (spawnerEnabled)
 		{
-			if (y > pauseTime && spawnedAmount < maxAmount || y == 0)
+			if (stepsSinceSpawn > pauseTime && spawnedAmount < maxAmount || stepsSinceSpawn == 0)
 			{
 				spawnString();
-				y = 1;
+				stepsSinceSpawn = 1;
 			}
-			y = checked(y + 1);
+			stepsSinceSpawn = checked(stepsSinceSpawn + 1);
 		}
 		if (!demoMode)
 		{

@@ -117,17 +117,17 @@ public class StringsDockingChange : MonoBehaviour
         {
             baseVertices = origMesh.vertices;
         }
-        Vector3[] vertices = new Vector3[RuntimeServices.NormalizeArrayIndex(baseVertices, baseVertices.Length)];
+        Vector3[] vertices = new Vector3[baseVertices.Length];
         float timeX = Time.time * meshCrumbleSpeed + 0.1365143F;
         float timeY = Time.time * meshCrumbleSpeed + 1.21688F;
         float timeZ = Time.time * meshCrumbleSpeed + 2.5564F;
         int i = 0;
-        while (i < RuntimeServices.NormalizeArrayIndex(vertices, vertices.Length))
+        while (i < vertices.Length)
         {
-            Vector3 vertex = baseVertices[RuntimeServices.NormalizeArrayIndex(baseVertices, i)];
+            Vector3 vertex = baseVertices[i];
             vertex.x = vertex.x + noise.Noise(timeX + vertex.x, timeX + vertex.y, timeX + vertex.z) * meshCrumbleScale;
             vertex.z = vertex.z + noise.Noise(timeZ + vertex.x, timeZ + vertex.y, timeZ + vertex.z) * meshCrumbleScale;
-            vertices[RuntimeServices.NormalizeArrayIndex(vertices, i)] = vertex;
+            vertices[i] = vertex;
             i++;
         }
         origMesh.vertices = vertices;
@@ -152,17 +152,17 @@ public class StringsDockingChange : MonoBehaviour
                 kidsBaseVertices[origMesh] = origMesh.vertices;
             }
             baseVertices = kidsBaseVertices[origMesh];
-            Vector3[] vertices = new Vector3[RuntimeServices.NormalizeArrayIndex(baseVertices, baseVertices.Length)];
+            Vector3[] vertices = new Vector3[baseVertices.Length];
             float timeX = Time.time * meshCrumbleSpeed + 0.1365143F;
             float timeY = Time.time * meshCrumbleSpeed + 1.21688F;
             float timeZ = Time.time * meshCrumbleSpeed + 2.5564F;
             int i = 0;
-            while (i < RuntimeServices.NormalizeArrayIndex(vertices, vertices.Length))
+            while (i < vertices.Length)
             {
-                Vector3 vertex = baseVertices[RuntimeServices.NormalizeArrayIndex(baseVertices, i)];
+                Vector3 vertex = baseVertices[i];
                 vertex.x = vertex.x + noise.Noise(timeX + vertex.x, timeX + vertex.y, timeX + vertex.z) * meshCrumbleScale;
                 vertex.z = vertex.z + noise.Noise(timeZ + vertex.x, timeZ + vertex.y, timeZ + vertex.z) * meshCrumbleScale;
-                vertices[RuntimeServices.NormalizeArrayIndex(vertices, i)] = vertex;
+                vertices[i] = vertex;
                 i++;
             }
             origMesh.vertices = vertices;

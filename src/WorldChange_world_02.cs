@@ -271,7 +271,7 @@ public class WorldChange_world_02 : MonoBehaviour
             object alpha = RuntimeServices.GetProperty(RuntimeServices.GetSlice(smogAnimator, "colorAnimation", new object[]{
                         i}), "a");
             smogGray.a = RuntimeServices.UnboxSingle(alpha);
-            colors[RuntimeServices.NormalizeArrayIndex(colors, i)] = smogGray;
+            colors[i] = smogGray;
         }
         RuntimeServices.SetProperty(smogAnimator, "colorAnimation", colors);
         RuntimeServices.SetProperty(factorySmogAnimator, "colorAnimation", colors);
@@ -286,7 +286,7 @@ public class WorldChange_world_02 : MonoBehaviour
             object alpha = RuntimeServices.GetProperty(RuntimeServices.GetSlice(smogAnimator, "colorAnimation", new object[]{
                         i}), "a");
             smogWhite.a = RuntimeServices.UnboxSingle(alpha);
-            colors[RuntimeServices.NormalizeArrayIndex(colors, i)] = smogWhite;
+            colors[i] = smogWhite;
         }
         RuntimeServices.SetProperty(smogAnimator, "colorAnimation", colors);
         RuntimeServices.SetProperty(factorySmogAnimator, "colorAnimation", colors);

@@ -44,11 +44,10 @@ public class desaturateSpiritObjectsInChildrens : UnityEngine.MonoBehaviour
                     float col1 = this.mats[i].color.r;
                     float col2 = this.mats[i].color.g;
                     float col3 = this.mats[i].color.b;
-                    float cAlpha = this.newAlpha;
                     // A negative gamma darkens the grey; for example an average of 0.5 with the
                     // default -0.2 gives 0.3.
                     float greyCol = ((col1 + col2 + col3)/3) + this.gamma;
-                    this.mats[i].color = new UnityEngine.Color(greyCol,greyCol,greyCol, cAlpha);
+                    this.mats[i].color = new UnityEngine.Color(greyCol,greyCol,greyCol, this.newAlpha);
                     if(this.useShader == 1){
                         this.mats[i].shader = shader;
                     } else {

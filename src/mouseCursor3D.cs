@@ -131,13 +131,11 @@ public class mouseCursor3D : MonoBehaviour
 						if(q == -1) {StartCoroutine(TypeText());}		// one typing coroutine per text
 						changeCursor(cursorInfo);
 						worldCtrl.cursorState = "INF";
-						int t = 700;
 						Vector3 bgScale = infoTextBG.transform.localScale;
-						bgScale.x = t;
+						bgScale.x = 700;
 						infoTextBG.transform.localScale = bgScale;
-						t = 340;
 						bgScale = infoTextBG.transform.localScale;
-						bgScale.y = t;
+						bgScale.y = 340;
 						infoTextBG.transform.localScale = bgScale;
 						}
 					}
