@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Camera, player and objects (jobs 39-53; faceToCam's test is in FaultTests).
+// Camera, player and objects.
 public class ObjectTests : SceneTest
 {
 	// The main camera's ControllerCamera around a point-sized target, with World Control held and
@@ -305,6 +305,19 @@ public class ObjectTests : SceneTest
 		File.Delete(file);
 		Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, png[..8]);
 		Assert.Equal(new byte[] { 0, 0, 0, 4, 0, 0, 0, 2 }, png[16..24]);
+	}
+
+	[Fact]
+	public void faceToCam_TurnsTowardTheMainCameraAfterItMoves()
+	{
+		Camera camera = MainCamera();
+		faceToCam face = Make<faceToCam>("Sign");
+		face.transform.position = new Vector3(2, 0, 0);
+		Run(1);
+		camera.transform.position = new Vector3(2, 5, 3);
+		Run(1);
+		Vector3 toCamera = (camera.transform.position - face.transform.position).normalized;
+		Assert.True(Vector3.Distance(face.transform.TransformDirection(Vector3.forward), toCamera) < 1e-4f);
 	}
 
 	[Fact]

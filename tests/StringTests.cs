@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The strings, their draggers and the dockings they change (jobs 18-23).
+// The strings, their draggers and the dockings they change.
 public class StringTests : SceneTest
 {
 	// A string of a held spawner, idle at docking 1 (5, 0, 0), which its held dragger is docked to.

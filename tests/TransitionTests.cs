@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 24-38: mesh and marker helpers, the dissolve, the transition panels and the screen flickers.
+// Mesh and marker helpers, the dissolve, the transition panels and the screen flickers.
 public class TransitionTests : SceneTest
 {
 	[Fact]
