@@ -6,6 +6,22 @@ using Xunit;
 // The HUD: its state lines, the message list and the 2D and 3D mouse cursors.
 public class HudTests : SceneTest
 {
+	// The 3D cursor under its root with its info text and background, World Control held and the
+	// mouse at the screen centre.
+	static mouseCursor3D Cursor3D(out WorldControl world)
+	{
+		MainCamera();
+		world = Make<WorldControl>("World Control");
+		world.enabled = false;
+		mouseCursor3D cursor = Make<mouseCursor3D>("Cursor", typeof(MeshRenderer), typeof(AudioSource));
+		cursor.transform.parent = new GameObject("Cursor Root").transform;
+		cursor.lookAtTarget = cursor.transform;
+		cursor.infoTextObj = Make<TextMesh>("Info Text").gameObject;
+		cursor.infoTextBG = new GameObject("Info Background");
+		Engine.mousePosition = new Vector3(512, 384, 0);
+		return cursor;
+	}
+
 	[Fact]
 	public void guiHudStatesUpdater_WritesTheHudLinesFromCameraCursorAndWorld()
 	{
@@ -80,17 +96,11 @@ public class HudTests : SceneTest
 	[Fact]
 	public void mouseCursor3D_DraggerSetsDRGNothingSetsGOWithTheTextureAnimatedAndStaysOnTheRay()
 	{
-		MainCamera();
-		WorldControl w = Make<WorldControl>("World Control");
-		w.enabled = false;
-		mouseCursor3D cursor = Make<mouseCursor3D>("Cursor", typeof(MeshRenderer), typeof(AudioSource));
-		Transform root = cursor.transform.parent = new GameObject("Cursor Root").transform;
+		mouseCursor3D cursor = Cursor3D(out WorldControl w);
+		Transform root = cursor.transform.parent;
 		cursor.lookAtTarget = new GameObject("Look Target").transform;
-		cursor.infoTextObj = Make<TextMesh>("Info Text").gameObject;
-		cursor.infoTextBG = new GameObject("Info Background");
 		cursor.cursorNormal = new Texture(); cursor.cursorDragging = new Texture(); cursor.curTransitionAnim02 = new Texture();
 		Make<Collider>("StringTargetDragger");
-		Engine.mousePosition = new Vector3(512, 384, 0);
 		Run(2);
 		Assert.Equal("DRG", w.cursorState);
 		Assert.Same(cursor.curTransitionAnim02, cursor.renderer.material.mainTexture);
@@ -210,18 +220,10 @@ public class HudTests : SceneTest
 	[Fact]
 	public void mouseCursor3D_RotatingCameraSetsROTAndClearsTheInfoText()
 	{
-		MainCamera();
-		WorldControl w = Make<WorldControl>("World Control");
-		w.enabled = false;
+		mouseCursor3D cursor = Cursor3D(out WorldControl w);
 		w.playerRotatingCam = true;
-		mouseCursor3D cursor = Make<mouseCursor3D>("Cursor", typeof(MeshRenderer), typeof(AudioSource));
-		cursor.transform.parent = new GameObject("Cursor Root").transform;
-		cursor.lookAtTarget = cursor.transform;
-		cursor.infoTextObj = Make<TextMesh>("Info Text").gameObject;
-		cursor.infoTextBG = new GameObject("Info Background");
 		cursor.infoTextObj.GetComponent<TextMesh>().text = "Smog rises";
 		Make<Collider>("StringTargetDragger");
-		Engine.mousePosition = new Vector3(512, 384, 0);
 		Run(1);
 		Assert.Equal("ROT", w.cursorState);
 		Assert.Equal("", cursor.infoText.text);
@@ -231,17 +233,9 @@ public class HudTests : SceneTest
 	[Fact]
 	public void mouseCursor3D_ShowsInfoOnlyWithTheCameraAbove()
 	{
-		MainCamera();
-		WorldControl w = Make<WorldControl>("World Control");
-		w.enabled = false;
+		mouseCursor3D cursor = Cursor3D(out WorldControl w);
 		w.cameraIsAbove = false;
 		Make<cursorInfoText>("Factory", typeof(Collider)).infoText = "Smog rises";
-		mouseCursor3D cursor = Make<mouseCursor3D>("Cursor", typeof(MeshRenderer), typeof(AudioSource));
-		cursor.transform.parent = new GameObject("Cursor Root").transform;
-		cursor.lookAtTarget = cursor.transform;
-		cursor.infoTextObj = Make<TextMesh>("Info Text").gameObject;
-		cursor.infoTextBG = new GameObject("Info Background");
-		Engine.mousePosition = new Vector3(512, 384, 0);
 		Run(20);
 		Assert.Null(w.cursorState);
 		Assert.Equal("", cursor.infoText.text);
@@ -255,16 +249,9 @@ public class HudTests : SceneTest
 	[Fact]
 	public void mouseCursor3D_TypesTheWholeInfoTextOfTheHoveredObject()
 	{
-		MainCamera();
-		Make<WorldControl>("World Control").enabled = false;
+		mouseCursor3D cursor = Cursor3D(out _);
 		cursorInfoText info = Make<cursorInfoText>("Factory", typeof(Collider));
 		info.infoText = "Smog rises from the factory 30";
-		mouseCursor3D cursor = Make<mouseCursor3D>("Cursor", typeof(MeshRenderer), typeof(AudioSource));
-		cursor.transform.parent = new GameObject("Cursor Root").transform;
-		cursor.lookAtTarget = info.transform;
-		cursor.infoTextObj = Make<TextMesh>("Info Text").gameObject;
-		cursor.infoTextBG = new GameObject("Info Background");
-		Engine.mousePosition = new Vector3(512, 384, 0);
 		// One letter every letterPause (0.2 s), however long the pointer rests on it.
 		Run(100);
 		Assert.Equal(info.infoText[..10], cursor.infoText.text);
