@@ -102,9 +102,8 @@ public class ScreenTransitionFlicker_backup : MonoBehaviour
 				UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(texture1, "color", color) });
 				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", RuntimeServices.GetProperty(RuntimeServices.GetProperty(texture1, "color"), "a"), 0)))
 				{
-					int resetAlpha = 1;
 					object resetColor = RuntimeServices.GetProperty(texture1, "color");
-					RuntimeServices.SetProperty(resetColor, "a", resetAlpha);
+					RuntimeServices.SetProperty(resetColor, "a", 1);
 					UnityRuntimeServices.PropagateValueTypeChanges(new UnityRuntimeServices.ValueTypeChange[] { new UnityRuntimeServices.MemberValueTypeChange(texture1, "color", resetColor) });
 					f = 0;
 					count3 = checked(count3 + 1);
